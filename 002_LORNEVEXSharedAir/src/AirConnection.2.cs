@@ -1,0 +1,96 @@
+namespace LORNEVEX.Shared.Air
+{
+    #region Using Directives
+
+    using Shared;
+    using System;
+    using Helpers;
+    using System.Net;
+    using Objects;
+    using System.Net.Http;
+    using System.Threading.Tasks;
+    using System.Collections.Generic;
+
+    using Google.Apis.Auth.OAuth2;
+
+    #endregion // Using Directives
+
+    public partial class AirConnection
+    {
+        #region Methods
+
+        public async Task<MethodReturnInfo> DeleteProject(string pid)
+        {
+            MethodReturnInfo __returnInfo = new MethodReturnInfo(true);
+
+            MethodReturnInfo info = await GetProjectUsers(pid);
+            List<AirUser> users = info.ReturnObject as List<AirUser>;
+            List<string> results = new List<string>();
+
+            // Each member keeps a link document under Users/{user.Key}/Projects/{pid}; failures
+            // are collected and the loop carries on rather than stopping at the first error.
+            foreach (AirUser user in users)
+            {
+                HttpResponseMessage respUser = await DoFirestoreRequest("DELETE", "https://firestore.googleapis.com/v1/projects/YOUR_PROJECT_ID/databases/(default)/documents/Users/" + user.Key + "/Projects/" + pid, null, HttpStatusCode.OK);
+                if (respUser.IsSuccessStatusCode == false)
+                {
+                    results.Add(GetResponseContent(respUser).error.message);
+                }
+            }
+
+            // The project document is deleted after the member links, whether or not any link
+            // deletion failed.
+            HttpResponseMessage respProj = await DoFirestoreRequest("DELETE", "https://firestore.googleapis.com/v1/projects/YOUR_PROJECT_ID/databases/(default)/documents/Projects/" + pid, null, HttpStatusCode.OK);
+            if (respProj.IsSuccessStatusCode == false)
+            {
+                results.Add(GetResponseContent(respProj).error.message);
+            }
+
+            __returnInfo.ReturnObject = results;
+            // Success stays true when the project had no users, even if deleting the project
+            // document itself failed; otherwise it is true only when no deletion reported an
+            // error.
+            __returnInfo.Success = users.Count == 0 || results.Count == 0;
+            return __returnInfo;
+        }
+
+        public async Task<MethodReturnInfo> CreateProject(string projectName)
+        {
+            MethodReturnInfo __info = new MethodReturnInfo(true);
+
+            var project = new
+            {
+                fields = new
+                {
+                    Name = new { stringValue = projectName },
+                    OwnerId = new { stringValue = _uid },
+                    UserCount = new { stringValue = 1.ToString() },
+                    OwnerEmail = new { stringValue = _userDetials.Email }
+                }
+            };
+
+            var result = await DoFirestoreRequest("POST", "https://firestore.googleapis.com/v1/projects/YOUR_PROJECT_ID/databases/(default)/documents/Projects/", ConvertToContent(project, ""), HttpStatusCode.OK);
+            var content = await GetResponseContentAsync(result);
+            if (result.IsSuccessStatusCode)
+            {
+                __info.Success = true;
+                var name = content.name.ToString();
+                // The response name is the full document path; keeping only the text after the
+                // last '/' gives the generated id, e.g. ".../documents/Projects/abc123" becomes
+                // "abc123".
+                name = name.Substring(name.LastIndexOf('/') + 1);
+                __info.ReturnObject = name;
+            }
+            else
+            {
+                __info.Success = false;
+                // On failure ReturnObject holds the error message instead of an id.
+                __info.ReturnObject = content.error.message;
+            }
+
+            return __info;
+        }
+
+        #endregion // Methods
+    }
+}
