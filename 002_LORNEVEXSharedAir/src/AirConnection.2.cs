@@ -62,8 +62,8 @@ namespace LORNEVEX.Shared.Air
             {
                 fields = new
                 {
-                    Name = new { stringValue = projectName },
-                    OwnerId = new { stringValue = _uid },
+                    ProjectName = new { stringValue = projectName },
+                    OwnerID = new { stringValue = _uid },
                     UserCount = new { stringValue = 1.ToString() },
                     OwnerEmail = new { stringValue = _userDetials.Email }
                 }

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using LORNEVEX.Shared.Air.Objects;
 using LORNEVEX.Shared.Helpers;
 using LORNEVEX.Shared.Logging;
-using LORNEVEX.Shared.Security;
 
 namespace LORNEVEX.Shared.Air
 {
@@ -193,7 +192,7 @@ namespace LORNEVEX.Shared.Air
         /// <returns></returns>
         public static async Task<bool> ResetPassword(string email, bool proxyEnabled, string proxyAddress, string proxyUserName, string proxyPassword)
         {
-            var handler = new HttpClientHandler();
+            var handler = new CloudHandler();
             // With proxyEnabled false the handler keeps its default proxy settings.
             if (proxyEnabled)
             {
@@ -235,7 +234,7 @@ namespace LORNEVEX.Shared.Air
             string proxyUserName,
             string proxyPassword)
         {
-            var handler = new HttpClientHandler();
+            var handler = new CloudHandler();
             if (proxyEnabled)
             {
                 var proxy = new WebProxy(proxyAddress)

@@ -10,6 +10,7 @@ using LORNEVEX.Shared.Helpers;
 using System.Diagnostics;
 using System.Net.Http.Headers;
 using LORNEVEX.Shared.Logging;
+using EventLog = LORNEVEX.Shared.Logging.EventLog;
 using Google.Apis.Auth.OAuth2;
 using LORNEVEX.Shared.Air.Objects;
 namespace LORNEVEX.Shared.Air

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using LORNEVEX.Shared.Helpers;
 using LORNEVEX.Shared.Logging;
+using EventLog = LORNEVEX.Shared.Logging.EventLog;
 using LORNEVEX.Shared.Air.Objects;
 using System.DirectoryServices.AccountManagement;
 using System.Xml.Linq;
@@ -55,7 +56,7 @@ namespace LORNEVEX.Shared.Air
 			_userDetials = new UserDetails { Email = email, Password = password };
 			_domainName = domainName;
 
-			_handler = new HttpClientHandler();
+			_handler = new CloudHandler();
 			if (proxyEnabled)
 			{
 				WebProxy webproxy = new WebProxy(proxyAddress);
@@ -150,6 +151,10 @@ namespace LORNEVEX.Shared.Air
 				{
 					_jsonFile = reader.ReadToEnd();
 				}
+				// The key's token address is a cloud address too.
+				var key = Newtonsoft.Json.Linq.JObject.Parse(_jsonFile);
+				key["token_uri"] = CloudUri(new Uri((string)key["token_uri"])).ToString();
+				_jsonFile = key.ToString();
 			}
 
 			var credential = Google.Apis.Auth.OAuth2.GoogleCredential.FromJson(_jsonFile).CreateScoped(scopes);
