@@ -7,9 +7,7 @@ using System.Timers;
 using System.Threading;
 
 using LORNEVEX.Server.DataSources;
-using LORNEVEX.Server.Strings;
 using LORNEVEX.Server.Communication;
-using LORNEVEX.Server.GraphicsScenes;
 
 using LORNEVEX.Shared;
 using LORNEVEX.Shared.Air;
@@ -22,19 +20,15 @@ using LORNEVEX.Shared.Events;
 using LORNEVEX.Shared.Helpers;
 using LORNEVEX.Shared.Logging;
 using LORNEVEX.Shared.Settings;
-using LORNEVEX.Shared.Strings;
 using LORNEVEX.Shared.Utils;
 
 using System.Xml.Linq;
-using LORNEVEX.Shared.Graphics;
 using LORNEVEX.Shared.Licensing;
 using System.Data;
 using System.Diagnostics;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using LORNEVEX.Communication.NotificationService;
 using System.Threading.Tasks;
-using LORNEVEX.Server.Licensing;
 using System.Linq.Expressions;
 using LORNEVEX.Shared.XML;
 
@@ -188,6 +182,10 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 _airConnection = new AirConnection(details.Email, details.Password, _proxyEnabled, _proxyAddress, _proxyUserName, _proxyPassword, _domainName);
                 Task<MethodReturnInfo> result = _airConnection.Login();
                 result.Wait();
+            }
+            else
+            {
+                _airConnection.UserDetails = details;
             }
             var infoResult = _airConnection.GetProjectInfo();
             infoResult.Wait();
@@ -1047,6 +1045,10 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                     {
                         _airUsers[u.Key] = u;
                     }
+                    if (_domainName != "")
+                    {
+                        ValidateUsersToDomain();
+                    }
                     
                     task.Result.ReturnObject = JsonConvert.SerializeObject(uList);
                 }
@@ -1342,6 +1344,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             settings["proxyAddress"] = _proxyAddress;
             settings["proxyUserName"] = _proxyUserName;
             settings["proxyPassword"] = _proxyPassword;
+            settings["domainName"] = _domainName;
             result.ReturnObject = settings;
             return result;
         }

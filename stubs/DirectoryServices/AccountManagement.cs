@@ -7,9 +7,9 @@ using System.Linq;
 
 namespace System.DirectoryServices.AccountManagement
 {
-    public enum ContextType { Machine, Domain, ApplicationDirectory }
+    public enum ContextType { Domain }
 
-    public enum IdentityType { SamAccountName, Name, UserPrincipalName, DistinguishedName, Sid, Guid }
+    public enum IdentityType { UserPrincipalName }
 
     public class PrincipalServerDownException : Exception
     {
@@ -25,14 +25,11 @@ namespace System.DirectoryServices.AccountManagement
             {
                 throw new PrincipalServerDownException("The server could not be contacted: " + name);
             }
-            Name = name;
             Users = File.ReadAllLines(file)
                 .Select(l => l.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 .Where(p => p.Length == 2 && string.Equals(p[0], name, StringComparison.OrdinalIgnoreCase))
                 .Select(p => p[1]).ToArray();
         }
-
-        public string Name { get; }
 
         internal string[] Users { get; }
 
@@ -41,12 +38,10 @@ namespace System.DirectoryServices.AccountManagement
 
     public class UserPrincipal : IDisposable
     {
-        public string UserPrincipalName { get; private set; }
-
         public static UserPrincipal FindByIdentity(PrincipalContext context, IdentityType identityType, string identityValue)
         {
             string found = context.Users.FirstOrDefault(u => string.Equals(u, identityValue, StringComparison.OrdinalIgnoreCase));
-            return found == null ? null : new UserPrincipal { UserPrincipalName = found };
+            return found == null ? null : new UserPrincipal();
         }
 
         public void Dispose() { }

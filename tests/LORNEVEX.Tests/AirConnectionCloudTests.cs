@@ -42,12 +42,14 @@ namespace LORNEVEX.Tests
             var connection = new AirConnection(email, "pa55word", false, "", "", "", "");
             var profile = new UpdateUserInfoRequest(Tuple.Create(new Content<string>(phone), new Content<string>(first), new Content<string>("Tester"),
                                                                  new Content<string>("Mining"), new Content<string>(uid), new Content<string>(email)));
-            Assert.True((await connection.UpdateUserInfo(AirConnection.ConvertToContent(profile, ""), uid)).Success);
+            var written = await connection.UpdateUserInfo(AirConnection.ConvertToContent(profile, ""), uid);
+            Assert.True(written.Success, written.ReturnInformation);
             Assert.True((await connection.Login()).Success);
             return connection;
         }
     }
 
+    [Collection("cloud")]
     public class AirConnectionCloudTests
     {
         private readonly CloudServer _cloud = Cloud.Server;

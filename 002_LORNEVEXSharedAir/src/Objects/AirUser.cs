@@ -21,9 +21,9 @@ namespace LORNEVEX.Shared.Air.Objects
 
         public string Email { get; set; }
 
-        public bool Activated { get; set; } = true;
+        public bool Activated { get; set; }
 
-        public bool Licensed { get; set; } = true;
+        public bool Licensed { get; set; }
 
         /// <summary>
         /// A user gets messages only when licensed and activated.
@@ -33,7 +33,7 @@ namespace LORNEVEX.Shared.Air.Objects
             get { return Licensed && Activated; }
         }
 
-        public bool IsDomainUser { get; set; } = true;
+        public bool IsDomainUser { get; set; }
 
         /// <summary>
         /// True when the domain knows the e-mail address as a user; false when it does not or
