@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using LORNEVEX.UI.Controls.Menu;
 using LORNEVEX.UI.Runtime;
 using LORNEVEX.UI.Runtime.DataSources;
-using LORNEVEX.UI.Runtime.Forms;
 using LORNEVEX.Shared.Air;
 using LORNEVEX.Shared.Attributes;
 using LORNEVEX.Shared.Air.Objects;
@@ -393,7 +392,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
                 settingsToSet["proxyEnabled"] = wzd.ProxyEnabled;
                 settingsToSet["proxyAddress"] = wzd.ProxyAddress;
                 settingsToSet["proxyUserName"] = wzd.ProxyUserName;
-                settingsToSet["proxyPassword"] = UserDetails.EncryptStringToBytes_Aes(wzd.ProxyPassword, "PROXY_PASSWORD_KEY_PLACEHOLDER");
+                settingsToSet["proxyPassword"] = UserDetails.EncryptStringToBytes_Aes(wzd.ProxyPassword, "<proxy-password-key>");
 
                 function = new FunctionXMLDOM();
                 function.Name = "Configure";

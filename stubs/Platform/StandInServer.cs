@@ -20,12 +20,14 @@ namespace LORNEVEX.Server
     public class StandInServer
     {
         private const int NotFound = 2;
+        private const int Offline = 3;
 
         private readonly object _lock = new object();
         private readonly Dictionary<string, Type> _pluginTypes = new Dictionary<string, Type>();
         private readonly Dictionary<string, DataSourcePlugin> _dataSources = new Dictionary<string, DataSourcePlugin>();
         private readonly Dictionary<string, DataElement> _store = new Dictionary<string, DataElement>();
         private readonly Dictionary<string, List<DataElementUpdateEvent>> _subscriptions = new Dictionary<string, List<DataElementUpdateEvent>>();
+        private readonly HashSet<string> _offline = new HashSet<string>();
 
         public static StandInServer Instance { get; } = new StandInServer();
 
@@ -106,6 +108,34 @@ namespace LORNEVEX.Server
         }
 
         #region Data elements
+        /// <summary>The data sources, by name, with whether each is offline: the plug-ins' and those the store's names start with.</summary>
+        public Dictionary<string, bool> DataSources
+        {
+            get
+            {
+                lock (_lock)
+                {
+                    return _store.Keys.Select(n => n.Split('.')[0]).Concat(_dataSources.Keys).Concat(_offline).Distinct()
+                                 .ToDictionary(n => n, n => _offline.Contains(n));
+                }
+            }
+        }
+
+        /// <summary>An offline data source answers each read with an error.</summary>
+        public void SetOffline(string dataSourceName, bool offline)
+        {
+            lock (_lock)
+            {
+                if (offline) _offline.Add(dataSourceName);
+                else _offline.Remove(dataSourceName);
+            }
+        }
+
+        public IEnumerable<string> DataElementNames
+        {
+            get { lock (_lock) { return _store.Keys.ToList(); } }
+        }
+
         /// <summary>Sets a data element's value and tells its subscribers.</summary>
         public void Write(string name, object value, DataElement.DataElementStatus status = DataElement.DataElementStatus.Good)
         {
@@ -161,6 +191,8 @@ namespace LORNEVEX.Server
         {
             lock (_lock)
             {
+                if (_offline.Contains(name.Split('.')[0]))
+                    return new ErrorDataElement(name, Offline, "Data source " + name.Split('.')[0] + " is offline");
                 if (!_store.TryGetValue(name, out DataElement stored))
                     return new ErrorDataElement(name, NotFound, "Data element " + name + " not found");
                 return new DataElement(name) { Value = stored.Value, Status = stored.Status };

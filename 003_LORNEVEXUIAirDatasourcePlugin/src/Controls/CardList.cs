@@ -10,8 +10,6 @@ using LORNEVEX.UI.Runtime;
 using LORNEVEX.Shared.Air.Objects;
 using LORNEVEX.Shared.XML;
 using LORNEVEX.Shared.Helpers;
-using LORNEVEX.Shared.Enums;
-using LORNEVEX.UI.Shared.Wizards;
 
 namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 {

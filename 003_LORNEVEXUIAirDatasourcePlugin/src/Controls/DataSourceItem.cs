@@ -1,12 +1,9 @@
 using DevExpress.XtraEditors.Repository;
 using LORNEVEX.UI.Runtime;
-using LORNEVEX.UI.Runtime.Object;
 using LORNEVEX.UI.Runtime.Controls;
 using System.Net.Http;
 using LORNEVEX.Shared.Helpers;
-using DevExpress.XtraEditors.Controls;
 using LORNEVEX.Shared.Air;
-using LORNEVEX.UI.Runtime.UICommon;
 using Newtonsoft.Json;
 
 namespace LORNEVEX.UI.AirDatasourcePlugin.Controls

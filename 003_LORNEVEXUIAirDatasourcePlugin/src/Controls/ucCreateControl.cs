@@ -9,11 +9,8 @@ using LORNEVEX.Shared.Air;
 using LORNEVEX.Shared.Communication;
 using LORNEVEX.Shared.Helpers;
 using LORNEVEX.UI.AirDatasourcePlugin.Wizards;
-using LORNEVEX.UI.Controls.Application;
 using LORNEVEX.UI.Runtime;
 using LORNEVEX.UI.Runtime.Controls;
-using LORNEVEX.UI.Runtime.Object;
-using LORNEVEX.UI.Runtime.UICommon;
 
 namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 {

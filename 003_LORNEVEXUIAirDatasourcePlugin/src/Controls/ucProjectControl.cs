@@ -219,14 +219,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 
         private async void btnUpgrade_Click(object sender, EventArgs e)
         {
-            // Serialised in the nested shape project.version, with the version as the string "1".
-            var project = new
-            {
-                project = new
-                {
-                    version = 1.ToString()
-                }
-            };
+            // The same body the server's UpdateProjectVersion sends: fields.ProjectVersion "1".
+            var project = new LORNEVEX.Shared.Air.Objects.UpdateProjectVersionData(1.ToString());
 
             var info = await _airConnection.UpdateProjectVersion(AirConnection.ConvertToContent(project, ""), ProjectId);
             if (info.Success)

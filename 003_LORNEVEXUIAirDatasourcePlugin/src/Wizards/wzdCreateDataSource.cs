@@ -221,7 +221,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
             connStrings["proxyEnabled"] = this._createControl.ProxyEnabled;
             connStrings["proxyAddress"] = this._createControl.ProxyAddress;
             connStrings["proxyUserName"] = this._createControl.ProxyUserName;            
-            connStrings["proxyPassword"] = UserDetails.EncryptStringToBytes_Aes(this._createControl.ProxyPassword, "<PROXY_PASSWORD_KEY>");
+            connStrings["proxyPassword"] = UserDetails.EncryptStringToBytes_Aes(this._createControl.ProxyPassword, "<proxy-password-key>");
             // The domain key is written only when a domain is used, so its absence means no
             // domain.
             if (this._createControl.UseDomain == true)
