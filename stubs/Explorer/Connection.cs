@@ -87,7 +87,7 @@ namespace LORNEVEX.Shared.Communication
             if (plugin == null)
                 return new MethodReturnInfo(false) { ReturnInformation = "No data source named " + dataSourceName };
             NodeDataElement branch = new NodeDataElement("Special Functions") { Value = new InfoDataElement("Special Functions", "", "", "") };
-            foreach (string name in StandInServer.SpecialFunctions(plugin.GetType()).Select(m => m.Name).OrderBy(n => n))
+            foreach (string name in StandInServer.SpecialFunctions(plugin.GetType()).Select(m => m.Name))
             {
                 branch.Children.Add(new NodeDataElement(name) { Value = new InfoDataElement(name, "", "", "") });
             }

@@ -145,10 +145,14 @@ namespace LORNEVEX.Server
                 _store[name] = new DataElement(name) { Value = value, Status = status };
                 handlers = _subscriptions.TryGetValue(name, out var found) ? found.ToList() : new List<DataElementUpdateEvent>();
             }
-            foreach (DataElementUpdateEvent handler in handlers)
+            // Subscribers hear of it on a server thread, never on the writer's.
+            System.Threading.Tasks.Task.Run(() =>
             {
-                handler(this, new DataElementEventArgs { Element = Copy(name) });
-            }
+                foreach (DataElementUpdateEvent handler in handlers)
+                {
+                    handler(this, new DataElementEventArgs { Element = Copy(name) });
+                }
+            });
         }
 
         /// <summary>The current elements; a name that is not there gives an ErrorDataElement with code 2.</summary>
@@ -170,7 +174,7 @@ namespace LORNEVEX.Server
                 foreach (DataElement element in result.Values.Where(e => !(e is ErrorDataElement)))
                 {
                     if (!_subscriptions.ContainsKey(element.Name)) _subscriptions[element.Name] = new List<DataElementUpdateEvent>();
-                    _subscriptions[element.Name].Add(handler);
+                    if (!_subscriptions[element.Name].Contains(handler)) _subscriptions[element.Name].Add(handler);
                 }
             }
             return result;

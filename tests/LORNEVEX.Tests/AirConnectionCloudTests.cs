@@ -36,6 +36,7 @@ namespace LORNEVEX.Tests
         /// <summary>Registers a new account with its profile and returns a signed-in connection.</summary>
         public static async Task<AirConnection> SignedInUser(string first, string phone = "")
         {
+            _ = Server;
             string email = first.ToLower() + Guid.NewGuid().ToString("N").Substring(0, 8) + "@plant.example";
             var signup = await AirConnection.Register(new { email, password = "pa55word", returnSecureToken = true }, false, "", "", "");
             string uid = (string)JObject.Parse(await signup.Content.ReadAsStringAsync())["localId"];

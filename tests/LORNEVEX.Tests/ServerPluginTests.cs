@@ -242,11 +242,9 @@ namespace LORNEVEX.Tests
             // Through the subscription once the plug-in has subscribed (it waits 10 s first).
             Thread.Sleep(11000);
             StandInServer.Instance.Write("Alarms.Boilers.alarmList", AlarmList(2, 2));
-            Plant.Call("TriggerAlarmUpdates");
-            Plant.WaitFor(() => (string)AlarmMessages().Last()["Body"] == "0 alarms @ Water Works");
+            Plant.WaitFor(() => Plant.Call("TriggerAlarmUpdates").Success && (string)AlarmMessages().Last()["Body"] == "0 alarms @ Water Works");
             StandInServer.Instance.Write("Alarms.Boilers.alarmList", AlarmList(3, 4));
-            Plant.Call("TriggerAlarmUpdates");
-            Plant.WaitFor(() => (string)AlarmMessages().Last()["Body"] == "3 alarms @ Water Works");
+            Plant.WaitFor(() => Plant.Call("TriggerAlarmUpdates").Success && (string)AlarmMessages().Last()["Body"] == "3 alarms @ Water Works");
             Assert.Contains("Boiler 2 too hot", (string)AlarmMessages().Last()["Data"]);
         }
 
