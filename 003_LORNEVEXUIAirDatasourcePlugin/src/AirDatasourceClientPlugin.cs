@@ -501,6 +501,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
             FunctionXMLDOM f52 = new FunctionXMLDOM();
             f52.Name = "Save";
             mri2 = _connection.CallSpecialFunction(base.DataSourceName, f52);
+            if (mri2.Success) mri2 = mri2.ReturnObject as MethodReturnInfo;
             if (!mri2.Success)
             {
                 ObjectManager.GetInstance().ShowInformation("Save Error", "Error Saving: " + mri2.ReturnInformation);

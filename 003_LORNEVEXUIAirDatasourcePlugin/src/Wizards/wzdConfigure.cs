@@ -56,6 +56,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards {
             LORNEVEX.Shared.XML.FunctionXMLDOM f52 = new FunctionXMLDOM();
             f52.Name = "Save";
             mri = _connection.CallSpecialFunction(_datasourceName, f52);
+            if (mri.Success) mri = mri.ReturnObject as MethodReturnInfo;
             if (!mri.Success) {
                 this.NavigationButtons[3].Enabled = true;
                 LORNEVEX.UI.Runtime.ObjectManager.GetInstance().ShowInformation("Save Error", "Error saving: " + mri.ReturnInformation);
