@@ -146,18 +146,7 @@ namespace DevExpress.XtraGrid.Columns
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public class FocusedRowChangedEventArgs : EventArgs
-    {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
-        {
-            PrevFocusedRowHandle = prevFocusedRowHandle;
-            FocusedRowHandle = focusedRowHandle;
-        }
-
-        public int PrevFocusedRowHandle { get; }
-
-        public int FocusedRowHandle { get; }
-    }
+    public class FocusedRowChangedEventArgs : EventArgs { }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid
@@ -252,12 +241,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { return _grid.Rows.Count == 0 ? -1 : Math.Max(_focused, 0); }
         }
 
-        public int FocusedRowHandle
-        {
-            get { return FocusedRow; }
-            set { if (value >= 0 && value < _grid.Rows.Count) _grid.CurrentCell = _grid.Rows[value].Cells.Cast<DataGridViewCell>().First(c => c.Visible); }
-        }
-
         /// <summary>The selected rows; with single selection, the focused row (the first while none is focused).</summary>
         public int[] GetSelectedRows()
         {
@@ -302,9 +285,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void Focus(int rowHandle)
         {
             if (rowHandle == _focused) return;
-            int previous = _focused;
             _focused = rowHandle;
-            FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, rowHandle));
+            FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs());
         }
     }
 }

@@ -45,15 +45,9 @@ namespace LORNEVEX.Shared.DataElements
         public InfoDataElement(string name, string iconKey, string menuKey, string typeName) : base(name)
         {
             IconKey = iconKey;
-            MenuKey = menuKey;
-            TypeName = typeName;
         }
 
         public string IconKey { get; set; }
-
-        public string MenuKey { get; set; }
-
-        public string TypeName { get; set; }
 
         public bool RequireSecurity { get; set; } = true;
     }
