@@ -65,6 +65,7 @@ namespace LORNEVEX.Shared.Air
                     ProjectName = new { stringValue = projectName },
                     OwnerID = new { stringValue = _uid },
                     UserCount = new { stringValue = 1.ToString() },
+                    ProjectVersion = new { stringValue = 1.ToString() },
                     OwnerEmail = new { stringValue = _userDetials.Email }
                 }
             };

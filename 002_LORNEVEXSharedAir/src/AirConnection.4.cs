@@ -68,6 +68,8 @@ namespace LORNEVEX.Shared.Air
                 // so when several users share the email, the others are ignored.
                 var body = JsonConvert.DeserializeObject<dynamic[]>(bytes);
                 var doc = body[0];
+                // A query that matched nothing answers with a result that holds no document.
+                if (doc.document == null) return new MethodReturnInfo(false);
 
                 info.ReturnObject = JsonConvert.DeserializeObject<UserInfo>(doc.document.ToString());
                 
@@ -92,6 +94,8 @@ namespace LORNEVEX.Shared.Air
                 // Only the first result is used. Duplicate phone numbers resolve to whichever
                 // document the query returns first.
                 var doc = body[0];
+                // A query that matched nothing answers with a result that holds no document.
+                if (doc.document == null) return new MethodReturnInfo(false);
 
                 info.ReturnObject = JsonConvert.DeserializeObject<UserInfo>(doc.document.ToString());
 

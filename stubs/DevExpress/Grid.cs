@@ -54,7 +54,8 @@ namespace DevExpress.XtraEditors.Repository
                 if (value == null) return;
                 _owner.DisplayMember = DisplayMember;
                 _owner.ValueMember = ValueMember;
-                _owner.DataSource = value;
+                // The list as it is now: a list changed in place later is shown when bound again.
+                _owner.DataSource = value is ICollection ? Activator.CreateInstance(value.GetType(), value) : value;
             }
         }
 

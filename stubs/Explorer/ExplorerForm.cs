@@ -36,7 +36,7 @@ namespace LORNEVEX.UI.Explorer
                 string name = type.GetCustomAttribute<ClientDataSourceAttribute>().Name;
                 dataSources.DropDownItems.Add("Add " + name + " data source", null, (s, e) => AddDataSource(type));
             }
-            dataSources.DropDownItems.Add(new ToolStripMenuItem("Refresh", null, (s, e) => PluginOf(_tree.SelectedNode)?.Refresh(), Keys.F5));
+            dataSources.DropDownItems.Add(new ToolStripMenuItem("Refresh", null, (s, e) => PluginOf(_tree.SelectedNode)?.Refresh()) { ShortcutKeys = Keys.F5 });
             menu.Items.Add(dataSources);
             Controls.Add(_tree);
             Controls.Add(menu);

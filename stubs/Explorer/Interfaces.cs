@@ -78,5 +78,15 @@ namespace LORNEVEX.UI.Runtime.Controls
             Size = new Size(260, 90);
             Controls.Add(new Label { Text = "Working...", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
         }
+
+        /// <summary>
+        /// Close closes it, as on Windows. Mono ignores WM_CLOSE while another form is modal and
+        /// active (the wizard that showed this one), which left it on screen.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            if (m.Msg == 0x0010 && !IsDisposed) Dispose();
+        }
     }
 }

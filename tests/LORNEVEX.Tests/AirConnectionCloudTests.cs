@@ -98,17 +98,17 @@ namespace LORNEVEX.Tests
             var info = (Hashtable)(await owner.GetProjectInfo()).ReturnObject;
             Assert.Equal(pid, info["ProjectId"]);
             Assert.Equal("Water Works", info["ProjectName"]);
-            Assert.Equal("0", info["ProjectVersion"]);
+            Assert.Equal("1", info["ProjectVersion"]);
             Assert.Equal(true, info["PromptBrowser"]);
 
             var users = (List<AirUser>)(await owner.GetProjectUsers(pid)).ReturnObject;
             Assert.Equal(new[] { owner.UID }, users.Select(u => u.Key));
             Assert.Equal("Owner Tester", users[0].Value);
 
-            Assert.True((await owner.UpdateProjectVersion(AirConnection.ConvertToContent(new UpdateProjectVersionData("1"), ""), pid)).Success);
+            Assert.True((await owner.UpdateProjectVersion(AirConnection.ConvertToContent(new UpdateProjectVersionData("2"), ""), pid)).Success);
             Assert.True((await owner.UpdateProjectPerfAnywUrl(AirConnection.ConvertToContent(new UpdatePerfAnywConfigData("http://plant.example/pa", false), ""), pid)).Success);
             info = (Hashtable)(await owner.GetProjectInfo()).ReturnObject;
-            Assert.Equal("1", info["ProjectVersion"]);
+            Assert.Equal("2", info["ProjectVersion"]);
             Assert.Equal("http://plant.example/pa", info["PerfAnywUrl"]);
             Assert.Equal(false, info["PromptBrowser"]);
             Assert.Equal("Water Works", info["ProjectName"]);

@@ -197,6 +197,8 @@ namespace LORNEVEX.Tests
             Plant.WaitFor(() => Plant.MessagesTo("_" + _plant.Mia.UID).Count(m => m.Item1 == "a_" + _plant.Mia.UID && ((string)m.Item2["data"]["Data"]).Contains("OTP:33333")) == 1);
             Assert.Contains(Plant.MessagesTo(_plant.Mia.UID), m => m.Item1 == "i_" + _plant.Mia.UID && ((string)m.Item2["data"]["Body"]).Contains("OTP: 11111"));
             Assert.Contains(Plant.MessagesTo(_plant.Mia.UID), m => m.Item1 == "a_" + _plant.Mia.UID && ((string)m.Item2["data"]["Data"]).Contains("OTP:22222"));
+            Assert.Null(Plant.Call("InviteUser", "44444", null, "nobody@example.org").ReturnObject);
+            Assert.Null(Plant.Call("InviteUser", "55555", null, null, "+27990000000").ReturnObject);
 
             Plant.Call("UpdateAlarmConfig", AlarmTable(_plant.Mia.UID, 0));
             Assert.True(Plant.Call("DeleteUser", _plant.Mia.UID).Success);

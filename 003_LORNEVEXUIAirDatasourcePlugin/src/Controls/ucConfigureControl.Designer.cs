@@ -164,8 +164,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             // 
             this.pnlMain.Controls.Add(this.pnlManageGrid);
             this.pnlMain.Controls.Add(this.pnlConfiguredUsersButtons);
-            this.pnlMain.Controls.Add(this.lblConfiguredUsers);
             this.pnlMain.Controls.Add(this.btnRefresh);
+            this.pnlMain.Controls.Add(this.lblConfiguredUsers);
             this.pnlMain.Controls.Add(this.gpbAddUser);
             this.pnlMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlMain.Location = new System.Drawing.Point(3, 3);

@@ -169,6 +169,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 func.SetParamValue(0, _availableUsersGridView.GetFocusedRowCellValue("Key").ToString());
 
                 Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+                if (info.Success) info = info.ReturnObject as Shared.Helpers.MethodReturnInfo;
                 if (!info.Success)
                 {
                     ObjectManager.GetInstance().ShowInformation("Delete User Error", "Error Deleting User:" + info.ReturnInformation);
@@ -473,6 +474,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             func.SetParamValue(2, ObjectManager.GetInstance().CurrentUser);
 
             Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+            if (info.Success) info = info.ReturnObject as Shared.Helpers.MethodReturnInfo;
             if (!info.Success)
             {
                 ObjectManager.GetInstance().ShowInformation("Send Text Message To Users Error", "Error sending message: " + info.ReturnInformation);
