@@ -59,10 +59,7 @@ namespace LORNEVEX.Tests
         [Fact]
         public void ConfigureShowsWhatTheServerHoldsAndFinishKeepsIt()
         {
-            var names = new System.Data.DataSet();
-            names.Tables.Add("memberNames").Columns.Add("Name");
-            LORNEVEX.Server.StandInServer.Instance.Write("Alarms.AlarmList.memberNames", names);
-            LORNEVEX.Server.StandInServer.Instance.Write("Alarms.Alarm.memberNames", names);
+            AlarmAgents();
             _plant.Configure(inactive: _plant.Mia.UID);
             Plant.Call("UpdatePerfAnywConfig", new Hashtable { ["url"] = "http://scada.plant.example", ["promptBrowser"] = false });
             var pending = new Hashtable();
@@ -135,14 +132,20 @@ namespace LORNEVEX.Tests
             }
         }
 
-        /// <summary>The Configure control in a shown form, as the wizard shows it; the data source Alarms has the agents.</summary>
-        private static Form Shown(out ucConfigureControl control, params string[] agents)
+        /// <summary>The data source Alarms has these alarm lists and agents.</summary>
+        private static void AlarmAgents(params string[] agents)
         {
             var names = new System.Data.DataSet();
             names.Tables.Add("memberNames").Columns.Add("Name");
             foreach (string agent in agents) names.Tables[0].Rows.Add(agent);
             StandInServer.Instance.Write("Alarms.AlarmList.memberNames", names);
             StandInServer.Instance.Write("Alarms.Alarm.memberNames", names);
+        }
+
+        /// <summary>The Configure control in a shown form, as the wizard shows it; the data source Alarms has the agents.</summary>
+        private static Form Shown(out ucConfigureControl control, params string[] agents)
+        {
+            AlarmAgents(agents);
             control = new ucConfigureControl(new SyncConnection(), "localhost", "Air", new Hashtable());
             var form = new Form { ClientSize = control.Size };
             form.Controls.Add(control);
