@@ -146,7 +146,8 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
                 FunctionXMLDOM call = new FunctionXMLDOM();
                 call.Name = "GetSystemUTCDateTime";
-                MethodReturnInfo result = _connection.CallSpecialFunction("System", call);
+                // A connection that an earlier reconnect failed to make counts as a failed poll.
+                MethodReturnInfo result = _connection == null ? new MethodReturnInfo(false) : _connection.CallSpecialFunction("System", call);
                 if (result.Success)
                 {
                 }
@@ -154,7 +155,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 {
                     EventLog.GetInstance().WriteEntry("integrity poll @" + DateTime.UtcNow.ToString() + " failed. Reason " + result.ReturnInformation, EventLogEntryType.Error, 8888);
 
-                    _connection.Disconnect();
+                    _connection?.Disconnect();
                     _connection = null;
 
                     MethodReturnInfo reconnectResult = InprocConnection.CreateInprocConnection(false);
@@ -185,7 +186,11 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             }
             else
             {
-                _airConnection.UserDetails = details;
+                // Configure ran again: the login details, proxy and domain it stored take a new
+                // connection.
+                AirConnection airConnection = new AirConnection(details.Email, details.Password, _proxyEnabled, _proxyAddress, _proxyUserName, _proxyPassword, _domainName);
+                airConnection.Login().Wait();
+                _airConnection = airConnection;
             }
             var infoResult = _airConnection.GetProjectInfo();
             infoResult.Wait();
@@ -624,9 +629,14 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
                     AlarmUpdateProc();
 
+                    // The table is filled in place: the subscription and update threads lock this
+                    // same table.
                     lock (_alarmLists.SyncRoot)
                     {
-                        _alarmLists = AlarmsInitialRead(alarmListElements);
+                        foreach (DictionaryEntry alarmList in AlarmsInitialRead(alarmListElements))
+                        {
+                            _alarmLists[alarmList.Key] = alarmList.Value;
+                        }
                     }
 
                     _alarmMonitorThread.Start();
@@ -775,6 +785,12 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             {
                 _licenseTimer.Elapsed -= _licenseTimer_Elapsed;
                 _licenseTimer.Dispose();
+            }
+
+            if (_connection != null)
+            {
+                _connection.Disconnect();
+                _connection = null;
             }
 
             base.Dispose();
@@ -1106,8 +1122,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 {
                     var alarms = from DataRow r in usersAlarms[user] as List<DataRow>
                                   where r["Active"].ToString() == "True"
-                                  orderby int.Parse(r["Priority"].ToString()) ascending
-                                  orderby r["Alarm Time"].ToString() descending
+                                  orderby int.Parse(r["Priority"].ToString()) ascending, r["Alarm Time"].ToString() descending
                                   select r;
 
                     var alarmsToSend = alarms.Take(10);
@@ -1157,7 +1172,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 if (task.Result.Success)
                 {
                     UserInfo uInfo = task.Result.ReturnObject as UserInfo;
-                    if (userID == null)
+                    if (userID == null || userID == String.Empty)
                     {
                         userID = uInfo.fields.uid.stringValue;
                     }
@@ -1174,7 +1189,9 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                     };
 
                     JObject content = JObject.FromObject(sMessage);
-                    _airConnection.SendNotificationToTopic(projectId, projectName, "Confirm invitation to " + projectName + ". OTP: " + otp, userID, "SettingsMessageType", content, true);
+                    string sendResult = _airConnection.SendNotificationToTopic(projectId, projectName, "Confirm invitation to " + projectName + ". OTP: " + otp, userID, "SettingsMessageType", content, true).Result;
+                    result.Success = sendResult == "";
+                    result.ReturnInformation = sendResult;
 
                     result.ReturnObject = JsonConvert.SerializeObject(uInfo);
                 }
@@ -1260,6 +1277,10 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
             var result2 = _airConnection.SendNotificationToTopic(Persistance.GetInstance().GetConfiguration("projectId"), Persistance.GetInstance().GetConfiguration("projectName"), "New text message from " + Persistance.GetInstance().GetConfiguration("projectName"), userIDs[0], "TextMessageType", content, false);
             result2.Wait();
+            if (result2.Result != "")
+            {
+                failedResults[userIDs[0]] = result2.Result;
+            }
 
             if (failedResults.Count > 0)
             {
@@ -1295,9 +1316,9 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
             ProcessDataMessage textMsg = new ProcessDataMessage();
             textMsg.dt = (long)DateTime.Now.ToUniversalTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
-            textMsg.body = title;
+            textMsg.body = message;
             textMsg.pid = Persistance.GetInstance().GetConfiguration("projectId");
-            textMsg.title = message;
+            textMsg.title = title;
             textMsg.pty = priority;
             textMsg.data = "";
 
@@ -1305,6 +1326,10 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
             var result2 = _airConnection.SendNotificationToTopic(Persistance.GetInstance().GetConfiguration("projectId"), Persistance.GetInstance().GetConfiguration("projectName"), "Process data update " + Persistance.GetInstance().GetConfiguration("projectName"), userIDs[0], "ProcessDataMessageType", content, false);
             result2.Wait();
+            if (result2.Result != "")
+            {
+                failedResults[userIDs[0]] = result2.Result;
+            }
             if (failedResults.Count > 0)
             {
                 result.ReturnInformation = "Error sending messages";

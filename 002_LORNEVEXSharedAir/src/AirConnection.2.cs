@@ -34,7 +34,7 @@ namespace LORNEVEX.Shared.Air
                 HttpResponseMessage respUser = await DoFirestoreRequest("DELETE", "https://firestore.googleapis.com/v1/projects/YOUR_PROJECT_ID/databases/(default)/documents/Users/" + user.Key + "/Projects/" + pid, null, HttpStatusCode.OK);
                 if (respUser.IsSuccessStatusCode == false)
                 {
-                    results.Add(GetResponseContent(respUser).error.message);
+                    results.Add((string)GetResponseContent(respUser).error.message);
                 }
             }
 
@@ -43,14 +43,12 @@ namespace LORNEVEX.Shared.Air
             HttpResponseMessage respProj = await DoFirestoreRequest("DELETE", "https://firestore.googleapis.com/v1/projects/YOUR_PROJECT_ID/databases/(default)/documents/Projects/" + pid, null, HttpStatusCode.OK);
             if (respProj.IsSuccessStatusCode == false)
             {
-                results.Add(GetResponseContent(respProj).error.message);
+                results.Add((string)GetResponseContent(respProj).error.message);
             }
 
             __returnInfo.ReturnObject = results;
-            // Success stays true when the project had no users, even if deleting the project
-            // document itself failed; otherwise it is true only when no deletion reported an
-            // error.
-            __returnInfo.Success = users.Count == 0 || results.Count == 0;
+            // Success is true only when no deletion reported an error.
+            __returnInfo.Success = results.Count == 0;
             return __returnInfo;
         }
 

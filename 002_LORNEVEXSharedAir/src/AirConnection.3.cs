@@ -239,9 +239,11 @@ namespace LORNEVEX.Shared.Air
             {
                 // Send Android Message
                 var response = await DoFcmRequest("POST", "https://fcm.googleapis.com/v1/projects/your-firebase-project-id/messages:send", ConvertToContent(androidPayload, "application/json"), System.Net.HttpStatusCode.OK);
+                var failed = response.IsSuccessStatusCode ? null : response;
 
                 // Send iOS Push Message
                 response = await DoFcmRequest("POST", "https://fcm.googleapis.com/v1/projects/your-firebase-project-id/messages:send", ConvertToContent(iosPayload, "application/json"), System.Net.HttpStatusCode.OK);
+                failed = failed ?? (response.IsSuccessStatusCode ? null : response);
 
                 // Send the mute iOS Message
                 if (!invite)
@@ -249,9 +251,9 @@ namespace LORNEVEX.Shared.Air
                     response = await DoFcmRequest("POST", "https://fcm.googleapis.com/v1/projects/your-firebase-project-id/messages:send", ConvertToContent(iosPayloadMute, "application/json"), System.Net.HttpStatusCode.OK);
                 }
 
-                // Only the response of the last request sent decides the result: the mute iOS send
-                // for normal messages, or the iOS send for invites. An empty string means success;
-                // otherwise the raw response body is returned.
+                // The first request that failed decides the result, else the last one sent. An
+                // empty string means success; otherwise the raw response body is returned.
+                response = failed ?? response;
                 if (response.IsSuccessStatusCode)
                 {
                     return "";

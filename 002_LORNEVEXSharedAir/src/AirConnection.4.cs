@@ -29,9 +29,9 @@ namespace LORNEVEX.Shared.Air
             else
             {
                 info.Success = false;
-                // The error text is built from both responses, user side first, then project side,
-                // separated by a space.
-                info.ReturnInformation = GetResponseContent(respUser).error.message + " " + GetResponseContent(respProj).error.message;
+                // The error text is built from the failed responses, user side first, then project
+                // side, separated by a space; a delete that succeeded has no error to read.
+                info.ReturnInformation = (respUser.IsSuccessStatusCode ? "" : GetResponseContent(respUser).error.message) + " " + (respProj.IsSuccessStatusCode ? "" : GetResponseContent(respProj).error.message);
             }
 
 
@@ -229,6 +229,11 @@ namespace LORNEVEX.Shared.Air
                 Debug.WriteLine(ex.Message);
                 return false;
             }
+            finally
+            {
+                // Disposing the client disposes its handler too.
+                __tempClient.Dispose();
+            }
 
         }
 
@@ -303,6 +308,11 @@ namespace LORNEVEX.Shared.Air
                 };
                 resp.Content = ConvertToContent(data);
                 return resp;
+            }
+            finally
+            {
+                // The responses are read into memory before they return, so they outlive the client.
+                __httpClient.Dispose();
             }
         }
     }

@@ -25,6 +25,8 @@ namespace LORNEVEX.Shared.Air
             // Fresh clients each call, so the Authorization header added below belongs to this
             // connection's own token only.
             InitHttpClients();
+            // The new clients carry no sign-in yet.
+            _connected = false;
             MethodReturnInfo returnInfo = new MethodReturnInfo(false);
             Console.WriteLine("logging in");
             // An empty domain name turns off the domain check; any other value makes a non-member

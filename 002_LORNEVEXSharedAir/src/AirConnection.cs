@@ -40,9 +40,9 @@ namespace LORNEVEX.Shared.Air
 		private string _domainName = "";
 
 		/// <summary>
-		/// The admin is static and shared by every AirConnection instance.
+		/// The admin is the user this connection signed in as.
 		/// </summary>
-		private static AirUser _admin;
+		private AirUser _admin;
 		private static string _jsonFile = null;
 
 		public AirConnection(string email,
@@ -111,7 +111,16 @@ namespace LORNEVEX.Shared.Air
 			_firebaseClient.DefaultRequestHeaders.TryAddWithoutValidation("Sender", "id=YOUR_SENDER_ID");
 			
 			// .net library wrapper
-			_oauth2AccessToken = GetAccessTokenFromJSONKeyAsync("https://www.googleapis.com/auth/firebase.messaging").Result;
+			try
+			{
+				_oauth2AccessToken = GetAccessTokenFromJSONKeyAsync("https://www.googleapis.com/auth/firebase.messaging").Result;
+			}
+			catch (Exception ex)
+			{
+				// The cloud cannot be reached: the sign-in that follows fails and says so, and the
+				// next one builds the clients and asks for a token again.
+				EventLog.GetInstance().WriteEntry(ex.Message, EventLogEntryType.Error, 8888);
+			}
 			
 			// The token is read once when the clients are built and is never refreshed here;
 			// rebuilding the clients is what gets a new one.
@@ -203,8 +212,9 @@ namespace LORNEVEX.Shared.Air
 			if (content != null)
 			{
 				// The content is copied before sending because HttpClient disposes request content
-				// after the send, so the retry needs a fresh StringContent with the same body.
+				// after the send, so the retry needs a fresh StringContent with the same body and type.
 				originalcontent = new StringContent(await content.ReadAsStringAsync());
+				originalcontent.Headers.ContentType = content.Headers.ContentType;
 			}
 
 			HttpResponseMessage resp = null;
@@ -269,6 +279,7 @@ namespace LORNEVEX.Shared.Air
 			if (content != null)
 			{
 				originalcontent = new StringContent(await content.ReadAsStringAsync());
+				originalcontent.Headers.ContentType = content.Headers.ContentType;
 			}
 
 			HttpResponseMessage resp = null;

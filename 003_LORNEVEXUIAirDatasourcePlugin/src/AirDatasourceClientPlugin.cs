@@ -102,8 +102,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
         /// </summary>
         public override void Refresh()
         {
-            // Snapshot keys are node names, so a name repeated anywhere in the tree makes
-            // Hashtable.Add throw during the snapshot.
+            // Snapshot keys are node names; of a name repeated in the tree, the last node's state
+            // is kept.
             _treeSnapShot.Clear();
             RecursiveGetSnapshot();
 
@@ -169,7 +169,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
                 NodeDataElement nde = root.Tag as NodeDataElement;
                 if (nde != null)
                 {
-                    _treeSnapShot.Add(nde.Name, root.IsExpanded);
+                    _treeSnapShot[nde.Name] = root.IsExpanded;
                 }
                 RecursiveGetSnapshot(root);
             }
@@ -184,7 +184,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
                 NodeDataElement nde = tn.Tag as NodeDataElement;
                 if (nde != null)
                 {
-                    _treeSnapShot.Add(nde.Name, tn.IsExpanded);
+                    _treeSnapShot[nde.Name] = tn.IsExpanded;
                     RecursiveGetSnapshot(tn);
                 }
             }
@@ -351,7 +351,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
             function.Name = "GetAdminUser";
 
             MethodReturnInfo mri = _connection.CallSpecialFunction(base.DataSourceName, function);
-            if (!mri.Success)
+            if (!mri.Success || !(mri.ReturnObject as MethodReturnInfo).Success)
                 return;
 
             // The special-function result wraps a second MethodReturnInfo whose ReturnObject holds
@@ -469,7 +469,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
             function.Name = "GetAdminUser";
             mri = _connection.CallSpecialFunction(base.DataSourceName, function);
             string adminEmail = "unknown";
-            if (mri.Success)
+            if (mri.Success && (mri.ReturnObject as MethodReturnInfo).Success)
             {
                 adminEmail = ((mri.ReturnObject as MethodReturnInfo).ReturnObject).ToString();
             }
@@ -479,7 +479,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
             function.Name = "GetProjectUsers";
             mri = _connection.CallSpecialFunction(base.DataSourceName, function);
             int activeUserCnt = 0;
-            if (mri.Success)
+            if (mri.Success && (mri.ReturnObject as MethodReturnInfo).Success)
             {
                 List<AirUser> users = JsonConvert.DeserializeObject<List<AirUser>>(((mri.ReturnObject as MethodReturnInfo).ReturnObject).ToString());
                 // Only activated users count toward the active-user total compared with the

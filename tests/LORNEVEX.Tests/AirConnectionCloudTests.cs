@@ -71,6 +71,7 @@ namespace LORNEVEX.Tests
 
             var connection = await Cloud.SignedInUser("Ann");
             Assert.True(connection.Connected);
+            await Cloud.SignedInUser("Ben");
             Assert.Equal("Ann Tester", connection.Admin.Value);
             Assert.Equal(connection.UID, connection.Admin.Key);
         }

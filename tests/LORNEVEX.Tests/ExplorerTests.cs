@@ -5,8 +5,10 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using LORNEVEX.Server;
+using LORNEVEX.Shared.Air;
 using LORNEVEX.Shared.Air.Objects;
 using LORNEVEX.Shared.Communication;
 using LORNEVEX.UI.AirDatasourcePlugin;
@@ -132,6 +134,83 @@ namespace LORNEVEX.Tests
             }
         }
 
+        [Fact]
+        public void ConnectionDetailsShowEvenWhenTheStoredPasswordNoLongerSignsIn()
+        {
+            _plant.Configure(password: "wrong-password");
+            var explorer = new ExplorerForm("localhost", typeof(AirDatasourceClientPlugin));
+            var plugin = new AirDatasourceClientPlugin(explorer, "localhost", "Air");
+
+            Form shown = null;
+            Answering(() => Invoke(plugin, "ShowConnectionDetails", null, EventArgs.Empty), dialog => (shown = dialog) == null);
+
+            Assert.Equal("Connection Details", shown.Text);
+        }
+
+        [Fact]
+        public void ApplyingARowsFormatKeepsOtherRowsTokensAndEachCardKeepsTheTagLimit()
+        {
+            var cards = new CardList();
+            var grid = Field<DataGridView>(cards, "dgvDataElements");
+            var text = Field<RichTextBox>(cards, "richTextBox1");
+            Func<int, List<Substitution>> subs = n => Enumerable.Range(0, n).Select(i => new Substitution { DEName = "Plant.Tank" + i, Format = i == 1 ? "0.00" : "" }).ToList();
+
+            Invoke(cards, "Card_CardClicked", new ProcessDataMessageCard { Subs = subs(20) }, EventArgs.Empty);
+            Assert.False(grid.AllowUserToAddRows);
+            Invoke(cards, "Card_CardClicked", new ProcessDataMessageCard { Subs = subs(13), MessageText = "{1} and {12:N}" }, EventArgs.Empty);
+            Assert.True(grid.AllowUserToAddRows);
+
+            Invoke(cards, "dgvDataElements_CellClick", grid, new DataGridViewCellEventArgs(4, -1));
+            Invoke(cards, "dgvDataElements_CellClick", grid, new DataGridViewCellEventArgs(4, 1));
+            Assert.Equal("{1:0.00} and {12:N}", text.Text);
+        }
+
+        [Fact]
+        public void AFailedSignInAfterRegisterIsShownAndLoginCanBeTriedAgain()
+        {
+            var create = new ucCreateControl { UseDomain = true, DomainName = "PLANT" };
+            var login = Field<Button>(create, "btnLogin");
+            string email = "reg" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@plant.example";
+
+            string said = Answering(() => OnMessageLoop(() => Invoke(create, "lnkRegister_LinkClicked", null, null), () => login.Enabled), wizard =>
+            {
+                if (wizard.Text != "Register") return false;
+                wizard.GetType().GetProperty("Email").SetValue(wizard, email);
+                wizard.GetType().GetProperty("Password").SetValue(wizard, "pa55word");
+                Invoke(wizard, "WizardFinish_Click", null, EventArgs.Empty);
+                return true;
+            });
+
+            // The new account is no user of the domain, so it cannot sign in to save its profile.
+            Assert.Contains("Failed to save the user details", said);
+        }
+
+        [Fact]
+        public void AFailedDeleteOrAddOfAProjectEndsItsProgressAndAddCanBeTriedAgain()
+        {
+            var owner = Cloud.SignedInUser("Pam").Result;
+            var signedOut = new AirConnection(owner.UserDetails.Email, "wrong-password", false, "", "", "", "");
+            var project = new ucProjectControl { AirConnection = signedOut, IsNewProject = false, ProjectId = (string)owner.CreateProject("Mine").Result.ReturnObject };
+            var progress = new List<bool>();
+            project.progressShowing += (s, e) => progress.Add(((BoolEventargs)e).Value);
+
+            string said = Answering(() => OnMessageLoop(() => Invoke(project, "btnDeleteProject_Click", null, EventArgs.Empty), () => progress.Count == 2),
+                                    box =>
+                                    {
+                                        Button yes = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Contains("Yes"));
+                                        yes?.PerformClick();
+                                        return yes != null;
+                                    });
+            Assert.Equal(new[] { true, false }, progress);
+            Assert.Contains("Failed to delete the project completely", said);
+
+            project.IsNewProject = true;
+            project.ProjectName = "Mine again";
+            said = Answering(() => OnMessageLoop(() => Invoke(project, "btnAddProject_Click", null, EventArgs.Empty), () => progress.Count == 4));
+            Assert.Contains("Failed to create the project", said);
+            Assert.True(Field<Button>(project, "btnAddProject").Enabled);
+        }
+
         /// <summary>The data source Alarms has these alarm lists and agents.</summary>
         private static void AlarmAgents(params string[] agents)
         {
@@ -158,14 +237,42 @@ namespace LORNEVEX.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        /// <summary>Runs the action, closing each message box it shows; gives what the boxes said.</summary>
-        private static string Answering(Action action)
+        private static void Invoke(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+        }
+
+        /// <summary>Starts an async handler on this thread's message loop and runs the loop until done.</summary>
+        private static void OnMessageLoop(Action start, Func<bool> done)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                start();
+                Plant.WaitFor(() => { Application.DoEvents(); return done(); }, 30);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action, closing each dialog it shows unless answer, at the dialog's first
+        /// sight, answers it; gives what the message boxes said.
+        /// </summary>
+        private static string Answering(Action action, Func<Form, bool> answer = null)
         {
             TextWriter console = Console.Out;
             var said = new StringWriter();
             Console.SetOut(said);
-            var closer = new Timer { Interval = 100 };
-            closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+            var answered = new HashSet<Form>();
+            var closer = new System.Windows.Forms.Timer { Interval = 100 };
+            closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f =>
+            {
+                if (answer == null || !answered.Add(f) || !answer(f)) f.Close();
+            });
             closer.Start();
             try
             {

@@ -154,7 +154,7 @@ namespace LORNEVEX.Tests
             Assert.False(check.Success);
             Assert.Equal("INVALID_PASSWORD", check.ReturnInformation);
 
-            // New login details reach the running plug-in's next sign-in.
+            // New login details reach the running plug-in's sign-in.
             var settings = new Hashtable { ["userDetails"] = new UserDetails { Email = _plant.Owner.UserDetails.Email, Password = "pa55word" }.ToEncryptedString() };
             Plant.Call("Configure", settings);
             Plant.WaitForInit();
@@ -169,6 +169,11 @@ namespace LORNEVEX.Tests
             var licence = new LicenseInfo((string)Plant.Call("GetLicenseInfo").ReturnObject);
             Assert.Equal(1, licence.Count);
             Assert.Equal(1, licence.ExpiryDate.Year);
+
+            // Another account's details take a new connection at once: Mia owns no project.
+            Plant.Call("Configure", new Hashtable { ["userDetails"] = new UserDetails { Email = _plant.Mia.UserDetails.Email, Password = "pa55word" }.ToEncryptedString() });
+            Plant.WaitForInit();
+            Assert.False(Plant.Call("GetProjectInfo").Success);
         }
 
         [Fact]
@@ -197,6 +202,8 @@ namespace LORNEVEX.Tests
             Plant.WaitFor(() => Plant.MessagesTo("_" + _plant.Mia.UID).Count(m => m.Item1 == "a_" + _plant.Mia.UID && ((string)m.Item2["data"]["Data"]).Contains("OTP:33333")) == 1);
             Assert.Contains(Plant.MessagesTo(_plant.Mia.UID), m => m.Item1 == "i_" + _plant.Mia.UID && ((string)m.Item2["data"]["Body"]).Contains("OTP: 11111"));
             Assert.Contains(Plant.MessagesTo(_plant.Mia.UID), m => m.Item1 == "a_" + _plant.Mia.UID && ((string)m.Item2["data"]["Data"]).Contains("OTP:22222"));
+            Assert.True(Plant.Call("InviteUser", "66666", "", _plant.Mia.UserDetails.Email).Success);
+            Assert.Contains(Plant.MessagesTo(_plant.Mia.UID), m => m.Item1 == "a_" + _plant.Mia.UID && ((string)m.Item2["data"]["Data"]).Contains("OTP:66666"));
             Assert.Null(Plant.Call("InviteUser", "44444", null, "nobody@example.org").ReturnObject);
             Assert.Null(Plant.Call("InviteUser", "55555", null, null, "+27990000000").ReturnObject);
 

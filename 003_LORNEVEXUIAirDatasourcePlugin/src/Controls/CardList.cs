@@ -219,6 +219,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             Rectangle headerBounds = new Rectangle(e.RowBounds.Left, e.RowBounds.Top, grid.RowHeadersWidth, e.RowBounds.Height);
 
             e.Graphics.DrawString(rowIdx, this.Font, SystemBrushes.ControlText, headerBounds, centerFormat);
+            centerFormat.Dispose();
         }
 
         private void BrowseFormatString(int rowIndex)
@@ -241,10 +242,14 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 
         /// <summary>
         /// Column numbers follow the designer order: 0 data element, 1 browse, 2 format, 3 format
-        /// browse, 4 update.
+        /// browse, 4 update. A click on the column header (row -1) does nothing.
         /// </summary>
         private void dgvDataElements_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             if (e.ColumnIndex == 1) //browse
             {
                 BrowseDataElement(e.RowIndex);
@@ -260,8 +265,9 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         }
 
         /// <summary>
-        /// Replaces every token starting with "{n" through its closing brace with the row's current
-        /// format. Example with row 1 set to "0.00": both "{1}" and "{1:N}" become "{1:0.00}".
+        /// Replaces every token of row n, "{n}" or "{n:...}", through its closing brace with the
+        /// row's current format. Example with row 1 set to "0.00": both "{1}" and "{1:N}" become
+        /// "{1:0.00}", while "{12}" is row 12's and stays.
         /// </summary>
         private void UpdateFormat(int rowIndex, string text, string newFormat)
         {
@@ -271,10 +277,16 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             while (startFormat > -1)
             {
                 int endFormat = text.IndexOf("}", startFormat);
-                text = text.Remove(startFormat, endFormat - startFormat + 1);
-                text = text.Insert(startFormat, newFormat);
-                // Resumes one character past the inserted token so the same token is not matched
-                // again.
+                if (endFormat < 0)
+                {
+                    break;
+                }
+                if (!char.IsDigit(text[startFormat + row.Length]))
+                {
+                    text = text.Remove(startFormat, endFormat - startFormat + 1);
+                    text = text.Insert(startFormat, newFormat);
+                }
+                // Resumes one character past the token so the same token is not matched again.
                 startFormat = text.IndexOf(row, startFormat + 1);
             }
             richTextBox1.Text = text;
@@ -400,7 +412,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         }
 
         /// <summary>
-        /// Rows are rebuilt in list order, which restores each placeholder's row number.
+        /// Rows are rebuilt in list order, which restores each placeholder's row number. Adding
+        /// stays allowed while the card has fewer than 20 tags.
         /// </summary>
         private void SetSubs(List<Substitution> subs)
         {
@@ -411,6 +424,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 dgvDataElements.Rows[index].Cells[0].Value = s.DEName;
                 dgvDataElements.Rows[index].Cells[2].Value = s.Format;
             }
+            dgvDataElements.AllowUserToAddRows = subs.Count < MAX_PROCESS_DATA_TAGS;
             UpdateTagCountLabel();
         }
 
@@ -432,9 +446,13 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 
         }
 
+        /// <summary>
+        /// The empty new row, there while adding is allowed, is not a tag.
+        /// </summary>
         private void UpdateTagCountLabel()
         {
-            lblTagCount.Text = dgvDataElements.Rows.Count.ToString() + "/" + MAX_PROCESS_DATA_TAGS.ToString();
+            int tagCount = dgvDataElements.Rows.Count - (dgvDataElements.AllowUserToAddRows ? 1 : 0);
+            lblTagCount.Text = tagCount.ToString() + "/" + MAX_PROCESS_DATA_TAGS.ToString();
         }
 
         /// <summary>

@@ -760,6 +760,10 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 {
 
                 }
+                else
+                {
+                    ObjectManager.GetInstance().ShowInformation("Update Alarm Config Error", "Error updating the alarm configuration: " + info.ReturnInformation);
+                }
             }
         }
 

@@ -118,15 +118,16 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         /// <summary>
         /// Opens the registration wizard at the cursor. On OK it copies the new credentials into
         /// the fields, sends the profile details for register.Uid, then logs in. onLoggedIn is
-        /// raised only if both calls succeed.
+        /// raised only if both calls succeed; otherwise the failure is shown and Login is enabled
+        /// again for a retry.
         /// </summary>
         async void lnkRegister_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             wzdRegister register = new wzdRegister(chkProxyEnabled.Checked, txtAddress.Text, txtUserName.Text, txtProxyPassword.Text);
             register.Location = MousePosition;
 
-            // Login is disabled while the wizard is open; only a cancelled wizard turns it back on
-            // here.
+            // Login is disabled while the wizard is open; a cancelled wizard, or a failed profile
+            // update or login after it, turns it back on.
             btnLogin.Enabled = false;
             if (ObjectManager.GetInstance().ShowPluginWizard(register, "Register", new Size(450, 230), false) == System.Windows.Forms.DialogResult.OK)
             {
@@ -156,12 +157,16 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                     }
                     else
                     {
+                        ObjectManager.GetInstance().ShowInformation("Login Error", "Failed to log into the Quanotec Air cloud. " + __info.ReturnInformation);
                         pnlNewDataSourceSettings.Enabled = true;
+                        btnLogin.Enabled = true;
                     }
                 }
                 else
                 {
+                    ObjectManager.GetInstance().ShowInformation("Register Error", "Failed to save the user details: " + info.ReturnInformation);
                     pnlNewDataSourceSettings.Enabled = true;
+                    btnLogin.Enabled = true;
                 }
 
 

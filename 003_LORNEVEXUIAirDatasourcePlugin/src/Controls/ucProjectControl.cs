@@ -128,6 +128,13 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                     progress.Close();
                     progress.Dispose();
 
+                    // The project is still there, so progress ends; after a delete there is no
+                    // project until one is added, which ends progress in its turn.
+                    if (progressShowing != null)
+                    {
+                        progressShowing(sender, new BoolEventargs(false));
+                    }
+
                     // Multiple messages are joined with single spaces, so ["a", "b"] becomes "a
                     // b".
                     var error = (info.ReturnObject as List<string>)[0];
@@ -153,6 +160,10 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 
                     this.IsNewProject = true;
                 }
+            }
+            else
+            {
+                progress.Dispose();
             }
         }
 
@@ -186,15 +197,22 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                     this.ProjectId = info.ReturnObject as string;
 
                     info = await _airConnection.AddUserToProject(_airConnection.UID, _airConnection.Admin.Value, _airConnection.Admin.Email, this.ProjectId, this.ProjectName);
+                    if (!info.Success)
+                    {
+                        ObjectManager.GetInstance().ShowInformation("Add Project Error", "Failed to add you to the new project.");
+                    }
                 }
                 else
                 {
+                    ObjectManager.GetInstance().ShowInformation("Add Project Error", "Failed to create the project: " + info.ReturnObject);
                     this.txtProject.Enabled = true;
                 }
             }
             catch(Exception ex)
             {
                 Debug.WriteLine(ex.Message);
+                ObjectManager.GetInstance().ShowInformation("Add Project Error", "Failed to create the project: " + ex.Message);
+                this.txtProject.Enabled = this.IsNewProject;
             }
             // Placed after the try/catch, so listeners get false after success, failure or an
             // exception.
@@ -203,7 +221,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 progressShowing(sender, new BoolEventargs(false));
             }
 
-            this.btnAddProject.Enabled = false;
+            // Add is enabled again while there is still no project, so the user can retry.
+            this.btnAddProject.Enabled = this.IsNewProject;
             progress.Close();
             progress.Dispose();
         }

@@ -187,6 +187,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
             if (!Validation.Text(this._name))
             {
                 ObjectManager.GetInstance().ShowInformation("Create Quanotec Air Data Source Error", "Error with Data Source name: " + this._name);
+                this.NavigationButtons[3].Enabled = true;
                 return;
             }
 
@@ -237,8 +238,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
             // method.
             info = this._connection.CallSpecialFunction(this.DataSourceName,
                 config);
-            // A configure failure shows a message but does not return, so the wizard still
-            // finishes and leaves the added but unconfigured data source in place.
+            // A configure failure shows a message and keeps the wizard open; the added data
+            // source stays in place, unconfigured.
             if (info.Success == false)
             {
                 f.Close();
@@ -247,6 +248,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
                 ObjectManager.GetInstance().ShowInformation("Configure Quanotec Air Data Source Error", "Error configuring Quanotec Air Data Source: " +
                     info.ReturnInformation);
                 this.NavigationButtons[3].Enabled = true;
+                return;
             }
 
             f.Close();
