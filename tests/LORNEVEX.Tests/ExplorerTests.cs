@@ -105,7 +105,7 @@ namespace LORNEVEX.Tests
                 var text = Field<RichTextBox>(control, "rtbTextMessage");
                 text.Text = "Pump 3 tripped";
 
-                string said = Answering(() => typeof(ucConfigureControl).GetMethod("btnSend_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty }));
+                string said = Answering(() => Invoke(control, "btnSend_Click", null, EventArgs.Empty));
 
                 Assert.Contains("Error sending message: This user is either not licenced or de-activated", said);
                 Assert.Equal("Pump 3 tripped", text.Text);
