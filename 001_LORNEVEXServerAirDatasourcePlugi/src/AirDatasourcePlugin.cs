@@ -1172,7 +1172,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 if (task.Result.Success)
                 {
                     UserInfo uInfo = task.Result.ReturnObject as UserInfo;
-                    if (userID == null || userID == String.Empty)
+                    if (String.IsNullOrEmpty(userID))
                     {
                         userID = uInfo.fields.uid.stringValue;
                     }
