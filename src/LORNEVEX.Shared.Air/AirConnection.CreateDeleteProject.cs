@@ -21,7 +21,7 @@ namespace LORNEVEX.Shared.Air
 
         public async Task<MethodReturnInfo> DeleteProject(string pid)
         {
-            MethodReturnInfo __returnInfo = new MethodReturnInfo(true);
+            MethodReturnInfo returnInfo = new MethodReturnInfo(true);
 
             MethodReturnInfo info = await GetProjectUsers(pid);
             List<AirUser> users = info.ReturnObject as List<AirUser>;
@@ -46,15 +46,15 @@ namespace LORNEVEX.Shared.Air
                 results.Add((string)GetResponseContent(respProj).error.message);
             }
 
-            __returnInfo.ReturnObject = results;
+            returnInfo.ReturnObject = results;
             // Success is true only when no deletion reported an error.
-            __returnInfo.Success = results.Count == 0;
-            return __returnInfo;
+            returnInfo.Success = results.Count == 0;
+            return returnInfo;
         }
 
         public async Task<MethodReturnInfo> CreateProject(string projectName)
         {
-            MethodReturnInfo __info = new MethodReturnInfo(true);
+            MethodReturnInfo info = new MethodReturnInfo(true);
 
             var project = new
             {
@@ -64,7 +64,7 @@ namespace LORNEVEX.Shared.Air
                     OwnerID = new { stringValue = _uid },
                     UserCount = new { stringValue = 1.ToString() },
                     ProjectVersion = new { stringValue = 1.ToString() },
-                    OwnerEmail = new { stringValue = _userDetials.Email }
+                    OwnerEmail = new { stringValue = _userDetails.Email }
                 }
             };
 
@@ -72,22 +72,22 @@ namespace LORNEVEX.Shared.Air
             var content = await GetResponseContentAsync(result);
             if (result.IsSuccessStatusCode)
             {
-                __info.Success = true;
+                info.Success = true;
                 var name = content.name.ToString();
                 // The response name is the full document path; keeping only the text after the
                 // last '/' gives the generated id, e.g. ".../documents/Projects/abc123" becomes
                 // "abc123".
                 name = name.Substring(name.LastIndexOf('/') + 1);
-                __info.ReturnObject = name;
+                info.ReturnObject = name;
             }
             else
             {
-                __info.Success = false;
+                info.Success = false;
                 // On failure ReturnObject holds the error message instead of an id.
-                __info.ReturnObject = content.error.message;
+                info.ReturnObject = content.error.message;
             }
 
-            return __info;
+            return info;
         }
 
         #endregion // Methods

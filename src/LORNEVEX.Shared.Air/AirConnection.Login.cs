@@ -33,15 +33,15 @@ namespace LORNEVEX.Shared.Air
             // fail before any password is sent.
             if(_domainName != "")
             {
-                if (!AirUser.ValidateUser(_userDetials.Email, _domainName))
+                if (!AirUser.ValidateUser(_userDetails.Email, _domainName))
                 {
                     returnInfo.ReturnInformation = "Domain cross referencing is enabled and you are not a valid domain user";
                     return returnInfo;
                 }
             }
             var body = ConvertToContent(new {
-                email = this._userDetials.Email,
-                password = this._userDetials.Password,
+                email = this._userDetails.Email,
+                password = this._userDetails.Password,
                 returnSecureToken = true
             }, "");
 
@@ -59,8 +59,6 @@ namespace LORNEVEX.Shared.Air
                     // The id token becomes the bearer credential; the refresh token is spent only
                     // on the user id lookup.
                     _bearerToken = responseContent.idToken.ToString();
-                    List<string> barcodes = new List<string>();
-                    barcodes.Add(responseContent.localId.ToString());
                     _uid = await this.GetUserId(responseContent.refreshToken.ToString());
                     // An empty id means the lookup failed, so the connection stays unconnected and
                     // the header is never added.

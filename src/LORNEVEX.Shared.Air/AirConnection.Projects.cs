@@ -16,7 +16,7 @@ namespace LORNEVEX.Shared.Air
         {
             // Success stays false and ReturnObject stays unset unless every required field below
             // is read, since any throw lands in the outer catch.
-            var __info = new Helpers.MethodReturnInfo();
+            var info = new Helpers.MethodReturnInfo();
 
             // Builds a structured query that selects documents in the Projects collection whose
             // OwnerID field equals the connected user's uid.
@@ -39,70 +39,70 @@ namespace LORNEVEX.Shared.Air
                 if (resp.IsSuccessStatusCode)
                 {
                     var bytes = await resp.Content.ReadAsStringAsync();
-                    var r = JsonConvert.DeserializeObject<object[]>(bytes);
+                    var results = JsonConvert.DeserializeObject<object[]>(bytes);
                     // An empty result array throws here, and the outer catch reports it as a
                     // failure message.
-                    dynamic o = r[0]; //only looking for first result
+                    dynamic result = results[0]; //only looking for first result
 
-                    var __result = new Hashtable();
+                    var projectInfo = new Hashtable();
 
-                    var pid = (string)o.document.name.ToString();
+                    var pid = (string)result.document.name.ToString();
                     // The document name is a full resource path, so only the text after the last
                     // slash is kept, e.g. ".../documents/Projects/abc" gives "abc".
-                    __result["ProjectId"] = pid.Substring(pid.LastIndexOf('/') + 1, pid.Length - (pid.LastIndexOf('/') + 1));
+                    projectInfo["ProjectId"] = pid.Substring(pid.LastIndexOf('/') + 1, pid.Length - (pid.LastIndexOf('/') + 1));
                     // ProjectName has no fallback, so a document without it fails the whole call.
-                    dynamic pn = o.document.fields.ProjectName.stringValue;
-                    __result["ProjectName"] = pn.ToString();
+                    dynamic pn = result.document.fields.ProjectName.stringValue;
+                    projectInfo["ProjectName"] = pn.ToString();
                     dynamic pv;
                     // A missing field throws when read through dynamic, so each optional field
                     // falls back to a default instead.
                     try
                     {
-                        pv = o.document.fields.ProjectVersion.stringValue;
+                        pv = result.document.fields.ProjectVersion.stringValue;
                     }
                     catch
                     {
                         pv = "0";
                     }
-                    __result["ProjectVersion"] = pv.ToString();
+                    projectInfo["ProjectVersion"] = pv.ToString();
                     dynamic pau;
                     try
                     {
-                        pau = o.document.fields.PerfAnywUrl.stringValue;
+                        pau = result.document.fields.PerfAnywUrl.stringValue;
                     }
                     catch
                     {
                         pau = "";
                     }
-                    __result["PerfAnywUrl"] = pau.ToString();
+                    projectInfo["PerfAnywUrl"] = pau.ToString();
                     dynamic pb;
                     // PromptBrowser defaults to true when the field is absent.
                     try
                     {
-                        pb = o.document.fields.PromptBrowser.booleanValue;
+                        pb = result.document.fields.PromptBrowser.booleanValue;
                     }
                     catch
                     {
                         pb = true;
                     }
-                    __result["PromptBrowser"] = (bool)pb;
+                    projectInfo["PromptBrowser"] = (bool)pb;
 
-                    __info.Success = true;
-                    __info.ReturnObject = __result;
+                    info.Success = true;
+                    info.ReturnObject = projectInfo;
                 }
                 else
                 {
-                    __info.Success = false;
-                    __info.ReturnInformation = GetResponseContent(resp);
+                    info.Success = false;
+                    info.ReturnInformation = GetResponseContent(resp);
                 }
             }
             catch (System.Exception e)
             {
-                __info.Success = false;
-                __info.ReturnInformation = e.Message;
+                info.Success = false;
+                info.ReturnInformation = e.Message;
             }
 
-            return __info;
+            return info;
         }
     }
 }

@@ -208,7 +208,7 @@ namespace LORNEVEX.Shared.Air
                 handler.UseProxy = true;
             }
 
-            var __tempClient = new HttpClient(handler);
+            var httpClient = new HttpClient(handler);
             var payload = new
             {
                 requestType = "PASSWORD_RESET",
@@ -220,7 +220,7 @@ namespace LORNEVEX.Shared.Air
             {
                 // Only the status code is reported. The response body, including any error
                 // message, is dropped, and exceptions also yield false.
-                var resp = await __tempClient.PostAsync($"https://www.googleapis.com/identitytoolkit/v3/relyingparty/getOobConfirmationCode?key=YOUR_FIREBASE_API_KEY", ConvertToContent(payload));
+                var resp = await httpClient.PostAsync($"https://www.googleapis.com/identitytoolkit/v3/relyingparty/getOobConfirmationCode?key=YOUR_FIREBASE_API_KEY", ConvertToContent(payload));
 
                 return resp.IsSuccessStatusCode;
             }
@@ -232,7 +232,7 @@ namespace LORNEVEX.Shared.Air
             finally
             {
                 // Disposing the client disposes its handler too.
-                __tempClient.Dispose();
+                httpClient.Dispose();
             }
 
         }
@@ -259,23 +259,23 @@ namespace LORNEVEX.Shared.Air
                 // proxy is used for registration.
                 handler.UseProxy = false;
             }
-            var __httpClient = new HttpClient(handler);
+            var httpClient = new HttpClient(handler);
 
             var content = ConvertToContent(payload);
             try
             {
 
-                var task1 = __httpClient.PostAsync($"https://www.googleapis.com/identitytoolkit/v3/relyingparty/signupNewUser?key=YOUR_FIREBASE_API_KEY", content);
-                task1.Wait();
+                var signUpTask = httpClient.PostAsync($"https://www.googleapis.com/identitytoolkit/v3/relyingparty/signupNewUser?key=YOUR_FIREBASE_API_KEY", content);
+                signUpTask.Wait();
 
-                dynamic json = await GetResponseContentAsync(task1.Result);
+                dynamic json = await GetResponseContentAsync(signUpTask.Result);
 
 
 
                 // A failed sign-up is returned as is, before any verification mail is requested.
-                if (!task1.Result.IsSuccessStatusCode)
+                if (!signUpTask.Result.IsSuccessStatusCode)
                 {
-                    return task1.Result;
+                    return signUpTask.Result;
                 }
 
 
@@ -287,10 +287,10 @@ namespace LORNEVEX.Shared.Air
 
                 // The verification mail uses the idToken from the sign-up response. Its outcome is
                 // not inspected, so a failed mail still returns the successful sign-up response.
-                var task2 = __httpClient.PostAsync($"https://www.googleapis.com/identitytoolkit/v3/relyingparty/getOobConfirmationCode?key=YOUR_FIREBASE_API_KEY", ConvertToContent(payload));
-                task2.Wait();
+                var verifyEmailTask = httpClient.PostAsync($"https://www.googleapis.com/identitytoolkit/v3/relyingparty/getOobConfirmationCode?key=YOUR_FIREBASE_API_KEY", ConvertToContent(payload));
+                verifyEmailTask.Wait();
 
-                return task1.Result;
+                return signUpTask.Result;
             }
             catch (Exception ex)
             {
@@ -312,7 +312,7 @@ namespace LORNEVEX.Shared.Air
             finally
             {
                 // The responses are read into memory before they return, so they outlive the client.
-                __httpClient.Dispose();
+                httpClient.Dispose();
             }
         }
     }

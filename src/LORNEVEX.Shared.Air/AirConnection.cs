@@ -29,7 +29,7 @@ namespace LORNEVEX.Shared.Air
 		private HttpClient _firebaseClient;
 		private HttpClient _firestoreClient;
 
-		private UserDetails _userDetials;
+		private UserDetails _userDetails;
 
 		private HttpClientHandler _handler;
 
@@ -53,7 +53,7 @@ namespace LORNEVEX.Shared.Air
 							 string proxyPassword,
 							 string domainName)
 		{
-			_userDetials = new UserDetails { Email = email, Password = password };
+			_userDetails = new UserDetails { Email = email, Password = password };
 			_domainName = domainName;
 
 			_handler = new CloudHandler();
@@ -73,13 +73,13 @@ namespace LORNEVEX.Shared.Air
 		{
 			get
 			{
-				return _userDetials;
+				return _userDetails;
 			}
 			set
 			{
-				if (!_userDetials.Equals(value))
+				if (!_userDetails.Equals(value))
 				{
-					_userDetials = value;
+					_userDetails = value;
 				}
 			}
 		}
@@ -166,12 +166,12 @@ namespace LORNEVEX.Shared.Air
 				_jsonFile = key.ToString();
 			}
 
-			var credential = Google.Apis.Auth.OAuth2.GoogleCredential.FromJson(_jsonFile).CreateScoped(scopes);
-			var auth_result = ((Google.Apis.Auth.OAuth2.ITokenAccess)credential.UnderlyingCredential).GetAccessTokenForRequestAsync();
+			var credential = GoogleCredential.FromJson(_jsonFile).CreateScoped(scopes);
+			var tokenTask = ((ITokenAccess)credential.UnderlyingCredential).GetAccessTokenForRequestAsync();
 
 			// Blocking on .Result here (and in InitHttpClients) makes this run synchronously and
 			// can deadlock callers that hold a synchronization context.
-			return auth_result.Result;
+			return tokenTask.Result;
 
 		}
 
@@ -185,14 +185,14 @@ namespace LORNEVEX.Shared.Air
 			var info = await GetUserInfo(UID);
 			// The admin name stays "unknown" if the profile lookup fails; missing profile fields
 			// fall back to "" for names and to the sign-in email for email.
-			var admin = new AirUser(UID, "unknown", _userDetials.Email);
+			var admin = new AirUser(UID, "unknown", _userDetails.Email);
 
 			if (info.Success)
 			{
 				var userInfo = info.ReturnObject as UserInfo;
 				string firstname = userInfo.fields.firstname != null ? userInfo.fields.firstname.stringValue : "";
 				string surname = userInfo.fields.surname != null ? userInfo.fields.surname.stringValue : "";
-				string email = userInfo.fields.email != null ? userInfo.fields.email.stringValue : _userDetials.Email;
+				string email = userInfo.fields.email != null ? userInfo.fields.email.stringValue : _userDetails.Email;
 
 				// If both name fields are missing, the name becomes a single space.
 				admin = new AirUser(UID, firstname + " " + surname, email);
