@@ -75,7 +75,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
         private string _proxyAddress = "";
         private string _proxyUserName = "";
         private string _proxyPassword = "";
-        private string _intPW = "<internal-user-password>";
+        private string _internalUserPassword = "<internal-user-password>";
         private bool _disposing = false;
 
         public AirDatasourcePlugin()
@@ -96,9 +96,9 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             if (result.Success)
             {
                 _connection = result.ReturnObject as InprocConnection;
-                _connection.Login("InternalUser", _intPW);
+                _connection.Login("InternalUser", _internalUserPassword);
 
-                var loginResult = _connection.Login("InternalUser", _intPW);
+                var loginResult = _connection.Login("InternalUser", _internalUserPassword);
             }
             Init();
         }
@@ -142,16 +142,11 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             {
                 Thread.Sleep(300000);
 
-                DataElementCollection dec = DataElementEngine.NewDataElementCollection();
-
                 FunctionXMLDOM call = new FunctionXMLDOM();
                 call.Name = "GetSystemUTCDateTime";
                 // A connection that an earlier reconnect failed to make counts as a failed poll.
                 MethodReturnInfo result = _connection == null ? new MethodReturnInfo(false) : _connection.CallSpecialFunction("System", call);
-                if (result.Success)
-                {
-                }
-                else
+                if (!result.Success)
                 {
                     EventLog.GetInstance().WriteEntry("integrity poll @" + DateTime.UtcNow.ToString() + " failed. Reason " + result.ReturnInformation, EventLogEntryType.Error, 8888);
 
@@ -162,7 +157,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                     if (reconnectResult.Success)
                     {
                         _connection = reconnectResult.ReturnObject as InprocConnection;
-                        _connection.Login("InternalUser", _intPW);
+                        _connection.Login("InternalUser", _internalUserPassword);
 
                         InitAlarmMonitoring();
                         InitProcessDataMonitoring();
@@ -403,10 +398,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
                 if (_processDataTriggerElements.Count > 0)
                 {
-                    MethodReturnInfo result = _connection.Desubscribe(desubscribeElements, _processDataSubscriptionUpdate);
-                    if (!result.Success)
-                    {
-                    }
+                    _connection.Desubscribe(desubscribeElements, _processDataSubscriptionUpdate);
                 }
             }
 
@@ -474,7 +466,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                         List<String> recipients = new List<String>();
                         recipients.Add(user.Key);
 
-                        var resultInfo = SendProcessDataMessageToUsers(recipients, message, "title", 0);
+                        SendProcessDataMessageToUsers(recipients, message, "title", 0);
                     }
                 }
                 
@@ -591,10 +583,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 }
                 if (desubscribeElements.Count > 0)
                 {
-                    MethodReturnInfo result = _connection.Desubscribe(desubscribeElements, _subscriptionUpdate);
-                    if (!result.Success)
-                    {
-                    }
+                    _connection.Desubscribe(desubscribeElements, _subscriptionUpdate);
                 }
             }
             
@@ -656,9 +645,9 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 {
                     if (!(elem is ErrorDataElement))
                     {
-                        if ((elem as DataElement).Value is DataSet)
+                        if (elem.Value is DataSet)
                         {
-                            alarmLists[elem.Name] = (elem as DataElement).Value as DataSet;
+                            alarmLists[elem.Name] = elem.Value as DataSet;
                         }
                     }
                 }
@@ -679,8 +668,8 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                     bool doSubscribe = infoResult.Success;
                     if ((infoResult.ReturnObject as DataElementCollection).ContainsErrorDataElements())
                     {
-                        DataElementCollection errorDatael = (infoResult.ReturnObject as DataElementCollection).ReturnErrorDataElements();
-                        foreach (ErrorDataElement elem in errorDatael.Values)
+                        DataElementCollection errorDataElements = (infoResult.ReturnObject as DataElementCollection).ReturnErrorDataElements();
+                        foreach (ErrorDataElement elem in errorDataElements.Values)
                         {
                             if (elem.ErrorCode == DataElementNotFoundErrorCode)
                             {
@@ -845,14 +834,14 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 licenseStatus = "DataSourceWarning";
             }
 
-            InfoDataElement scenesDE = DataElementEngine.NewInfoDataElement("rootNode", licenseStatus, "DataSourceMenu", "Air");
+            InfoDataElement rootInfoDE = DataElementEngine.NewInfoDataElement("rootNode", licenseStatus, "DataSourceMenu", "Air");
 
-            DataElement scenesValueDE = DataElementEngine.NewDataElement("rootNode");
-            long scenesValue = -1;
-            scenesValueDE.Value = scenesValue;
-            scenesDE.Value = scenesValueDE;
+            DataElement rootValueDE = DataElementEngine.NewDataElement("rootNode");
+            long rootValue = -1;
+            rootValueDE.Value = rootValue;
+            rootInfoDE.Value = rootValueDE;
 
-            NodeDataElement newDataElement = DataElementEngine.NewNodeDataElement("rootNode", scenesDE);
+            NodeDataElement newDataElement = DataElementEngine.NewNodeDataElement("rootNode", rootInfoDE);
             tree.AddWithChildren(newDataElement);
 
             info.ReturnObject = tree;
@@ -1146,7 +1135,7 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
                     JObject content = JObject.FromObject(message);
 
-                    var result = _airConnection.SendNotificationToTopic(projectId, projectName, entries.Count.ToString() + " alarms @ " + projectName, user, "AlarmMessageType", content, false);
+                    _airConnection.SendNotificationToTopic(projectId, projectName, entries.Count.ToString() + " alarms @ " + projectName, user, "AlarmMessageType", content, false);
 
                 }
             }
@@ -1264,7 +1253,6 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             }
             
 
-            List<Task<Hashtable>> tasks = new List<Task<Hashtable>>();
             Hashtable failedResults = new Hashtable();
 
             TextMessage textMsg = new TextMessage();
@@ -1275,11 +1263,11 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
 
             JObject content = JObject.FromObject(textMsg);
 
-            var result2 = _airConnection.SendNotificationToTopic(Persistance.GetInstance().GetConfiguration("projectId"), Persistance.GetInstance().GetConfiguration("projectName"), "New text message from " + Persistance.GetInstance().GetConfiguration("projectName"), userIDs[0], "TextMessageType", content, false);
-            result2.Wait();
-            if (result2.Result != "")
+            var sendTask = _airConnection.SendNotificationToTopic(Persistance.GetInstance().GetConfiguration("projectId"), Persistance.GetInstance().GetConfiguration("projectName"), "New text message from " + Persistance.GetInstance().GetConfiguration("projectName"), userIDs[0], "TextMessageType", content, false);
+            sendTask.Wait();
+            if (sendTask.Result != "")
             {
-                failedResults[userIDs[0]] = result2.Result;
+                failedResults[userIDs[0]] = sendTask.Result;
             }
 
             if (failedResults.Count > 0)
@@ -1311,24 +1299,23 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
                 }
             }
 
-            List<Task<Hashtable>> tasks = new List<Task<Hashtable>>();
             Hashtable failedResults = new Hashtable();
 
-            ProcessDataMessage textMsg = new ProcessDataMessage();
-            textMsg.dt = (long)DateTime.Now.ToUniversalTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
-            textMsg.body = message;
-            textMsg.pid = Persistance.GetInstance().GetConfiguration("projectId");
-            textMsg.title = title;
-            textMsg.pty = priority;
-            textMsg.data = "";
+            ProcessDataMessage processDataMsg = new ProcessDataMessage();
+            processDataMsg.dt = (long)DateTime.Now.ToUniversalTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            processDataMsg.body = message;
+            processDataMsg.pid = Persistance.GetInstance().GetConfiguration("projectId");
+            processDataMsg.title = title;
+            processDataMsg.pty = priority;
+            processDataMsg.data = "";
 
-            JObject content = JObject.FromObject(textMsg);
+            JObject content = JObject.FromObject(processDataMsg);
 
-            var result2 = _airConnection.SendNotificationToTopic(Persistance.GetInstance().GetConfiguration("projectId"), Persistance.GetInstance().GetConfiguration("projectName"), "Process data update " + Persistance.GetInstance().GetConfiguration("projectName"), userIDs[0], "ProcessDataMessageType", content, false);
-            result2.Wait();
-            if (result2.Result != "")
+            var sendTask = _airConnection.SendNotificationToTopic(Persistance.GetInstance().GetConfiguration("projectId"), Persistance.GetInstance().GetConfiguration("projectName"), "Process data update " + Persistance.GetInstance().GetConfiguration("projectName"), userIDs[0], "ProcessDataMessageType", content, false);
+            sendTask.Wait();
+            if (sendTask.Result != "")
             {
-                failedResults[userIDs[0]] = result2.Result;
+                failedResults[userIDs[0]] = sendTask.Result;
             }
             if (failedResults.Count > 0)
             {
@@ -1410,8 +1397,8 @@ namespace LORNEVEX.Server.AirDatasourcePlugin
             {
                 //remove from alarm config
                 DataTable alarmConfig = Persistance.GetInstance().GetAlarmConfig();
-                var result = alarmConfig.AsEnumerable().Where(r => r["user"].ToString() == userID).ToList();
-                foreach (DataRow row in result)
+                var userRows = alarmConfig.AsEnumerable().Where(r => r["user"].ToString() == userID).ToList();
+                foreach (DataRow row in userRows)
                 {
                     row.Delete();
                 }
