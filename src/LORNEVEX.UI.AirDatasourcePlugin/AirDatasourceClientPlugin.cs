@@ -54,7 +54,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
         protected IExplorerTreeExtendedInformation _extendedInfo;
 
         /// <summary>
-        /// Storage object for the dorperty expansion state of the explorer tree
+        /// Storage object for the property expansion state of the explorer tree
         /// </summary>
         protected Hashtable _treeSnapShot = new Hashtable();
 
@@ -129,17 +129,17 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
                 // tree stays as it was.
                 _topNode = mri.ReturnObject as TreeNode;
 
-                MethodReturnInfo mri2 = _connection.GetSpecialFunctionList(_server, _dataSourceName);
-                if (!mri2.Success)
+                MethodReturnInfo functionList = _connection.GetSpecialFunctionList(_server, _dataSourceName);
+                if (!functionList.Success)
                 {
-                    Exception e = new Exception(mri2.ReturnInformation);
+                    Exception e = new Exception(functionList.ReturnInformation);
                     ObjectManager.GetInstance().ShowException(e);
                 }
                 else
                 {
                     // The special-function branch is added under the top node with security turned
                     // off on its info element.
-                    TreeNode otherNode = mri2.ReturnObject as TreeNode;
+                    TreeNode otherNode = functionList.ReturnObject as TreeNode;
                     NodeDataElement de = otherNode.Tag as NodeDataElement;
                     InfoDataElement ide = de.Value as InfoDataElement;
                     ide.RequireSecurity = false;
@@ -497,14 +497,13 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
 
         private void Save(object sender, EventArgs e)
         {
-            MethodReturnInfo mri2 = new MethodReturnInfo();
-            FunctionXMLDOM f52 = new FunctionXMLDOM();
-            f52.Name = "Save";
-            mri2 = _connection.CallSpecialFunction(base.DataSourceName, f52);
-            if (mri2.Success) mri2 = mri2.ReturnObject as MethodReturnInfo;
-            if (!mri2.Success)
+            FunctionXMLDOM function = new FunctionXMLDOM();
+            function.Name = "Save";
+            MethodReturnInfo mri = _connection.CallSpecialFunction(base.DataSourceName, function);
+            if (mri.Success) mri = mri.ReturnObject as MethodReturnInfo;
+            if (!mri.Success)
             {
-                ObjectManager.GetInstance().ShowInformation("Save Error", "Error Saving: " + mri2.ReturnInformation);
+                ObjectManager.GetInstance().ShowInformation("Save Error", "Error Saving: " + mri.ReturnInformation);
             }
         }
 
@@ -518,34 +517,34 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
             ProgressForm pf = new ProgressForm();
             pf.StartPosition = FormStartPosition.CenterScreen;
             pf.Show();
-            FunctionXMLDOM f52 = new FunctionXMLDOM();
-            f52.Name = "CheckAirConnection";
-            MethodReturnInfo mri2 = _connection.CallSpecialFunction(base.DataSourceName, f52);
+            FunctionXMLDOM function = new FunctionXMLDOM();
+            function.Name = "CheckAirConnection";
+            MethodReturnInfo mri = _connection.CallSpecialFunction(base.DataSourceName, function);
             pf.Close();
             pf.Dispose();
-            if (mri2.Success)
+            if (mri.Success)
             {
                 // check connection
-                if ((mri2.ReturnObject as MethodReturnInfo).Success)
+                if ((mri.ReturnObject as MethodReturnInfo).Success)
                 {
-                    wzdConfigure wzdConfigure1 = new wzdConfigure(this._connection as SyncConnection, base.Server, base.DataSourceName, _pendingUsers);
-                    wzdConfigure1.HelpRequested += this.WzdConfigure_HelpRequested;
-                    if (ObjectManager.GetInstance().ShowPluginWizard(wzdConfigure1, "Air") == DialogResult.OK)
+                    wzdConfigure wzd = new wzdConfigure(this._connection as SyncConnection, base.Server, base.DataSourceName, _pendingUsers);
+                    wzd.HelpRequested += this.WzdConfigure_HelpRequested;
+                    if (ObjectManager.GetInstance().ShowPluginWizard(wzd, "Air") == DialogResult.OK)
                     {
                         // Pending users are kept only when the wizard finishes with OK; on cancel
                         // the earlier set remains.
-                        _pendingUsers = wzdConfigure1.PendingUsers;
+                        _pendingUsers = wzd.PendingUsers;
                     }
 
                 }
                 else
                 {
-                    ObjectManager.GetInstance().ShowInformation("Adroit Air Connection Error", "Failed to connect to Adroit Air: " + (mri2.ReturnObject as MethodReturnInfo).ReturnInformation);
+                    ObjectManager.GetInstance().ShowInformation("Adroit Air Connection Error", "Failed to connect to Adroit Air: " + (mri.ReturnObject as MethodReturnInfo).ReturnInformation);
                 }
             }
             else
             {
-                ObjectManager.GetInstance().ShowInformation("Adroit Air Connection Error", "Failed to connect to Adroit Air: " + mri2.ReturnInformation);
+                ObjectManager.GetInstance().ShowInformation("Adroit Air Connection Error", "Failed to connect to Adroit Air: " + mri.ReturnInformation);
             }
         }
 
@@ -587,7 +586,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin
 
         #endregion
 
-        #region Interface Impletation
+        #region Interface Implementation
 
         public void SetExplorerTreeExtendedInformation(IExplorerTreeExtendedInformation extendedInfo)
         {

@@ -88,9 +88,9 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             return text;
         }
 
-        public void SetConnection(IConnection connetion, string serverName, string datasourceName)
+        public void SetConnection(IConnection connection, string serverName, string datasourceName)
         {
-            _connection = connetion;
+            _connection = connection;
             _serverName = serverName;
             _datasourceName = datasourceName;
         }
@@ -231,10 +231,9 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 wizard.FormatString = args;
                 if (ObjectManager.GetInstance().ShowPluginWizard(wizard, "Format string editor") == DialogResult.OK)
                 {
-                    string tmp = wizard.FormatString;
                     dgvDataElements.Focus();
                     dgvDataElements.NotifyCurrentCellDirty(true);
-                    nr.Cells[2].Value = tmp;
+                    nr.Cells[2].Value = wizard.FormatString;
                     dgvDataElements.NotifyCurrentCellDirty(false);
                 }
             }
@@ -487,13 +486,13 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         /// </summary>
         private void btnPreview_Click(object sender, EventArgs e)
         {
-            FunctionXMLDOM fcn = new FunctionXMLDOM();
-            fcn.Name = "BuildProcessDataMessage";
-            fcn.AddParam("config", typeof(String).ToString());
+            FunctionXMLDOM function = new FunctionXMLDOM();
+            function.Name = "BuildProcessDataMessage";
+            function.AddParam("config", typeof(String).ToString());
             
             ProcessDataConfig config = new ProcessDataConfig(richTextBox1.Text, "", GetSubs(), GetUsers());
-            fcn.SetParamValue(0, config.XMLSerialize().ToString());
-            MethodReturnInfo result = _connection.CallSpecialFunction(_serverName, _datasourceName, fcn);
+            function.SetParamValue(0, config.XMLSerialize().ToString());
+            MethodReturnInfo result = _connection.CallSpecialFunction(_serverName, _datasourceName, function);
             // A failed call shows nothing. On success the return object is itself a
             // MethodReturnInfo holding the built message.
             if (result.Success)

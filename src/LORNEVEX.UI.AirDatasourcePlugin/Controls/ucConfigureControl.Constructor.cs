@@ -57,7 +57,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             txtUserName.TextChanged += proxyDetailsChanged;
             txtPassword.TextChanged += proxyDetailsChanged;
 
-            _licenseInfo = GetLiceneInfo();
+            _licenseInfo = GetLicenseInfo();
             _domainName = Call("GetDomainName").ReturnObject as string ?? "";
             lblDomainValue.Text = _domainName;
             lblDomain.Visible = lblDomainValue.Visible = _domainName != "";
@@ -82,7 +82,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 
             cardList1.SetConnection(_connection, _server, _datasourceName);
             tabControl_SelectedIndexChanged(this, EventArgs.Empty);
-            PopuplateUsers();
+            PopulateUsers();
             UserHouseKeeping(_userAlarmConfigs, _users);
             _originalUserAlarmConfigs = new Hashtable();
             foreach (string key in _userAlarmConfigs.Keys)

@@ -9,7 +9,11 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using LORNEVEX.Shared.Air.Objects;
+using LORNEVEX.Shared.DataElements;
+using LORNEVEX.Shared.DataElements.Collections;
 using LORNEVEX.Shared.DataElements.Engine;
+using LORNEVEX.Shared.Helpers;
+using LORNEVEX.Shared.XML;
 using Newtonsoft.Json;
 using LORNEVEX.Shared.Communication;
 using LORNEVEX.UI.Runtime;
@@ -98,19 +102,14 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             }
         }
 
-        private LicenseInfo GetLiceneInfo()
+        private LicenseInfo GetLicenseInfo()
         {
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "GetLicenseInfo";
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-            if (info.Success)
-            {
-
-            }
-
+            MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
             // The license text sits in the ReturnObject of the MethodReturnInfo nested inside the
             // outer result.
-            return new LicenseInfo(((info.ReturnObject as Shared.Helpers.MethodReturnInfo).ReturnObject).ToString());
+            return new LicenseInfo(((info.ReturnObject as MethodReturnInfo).ReturnObject).ToString());
         }
 
 
@@ -161,29 +160,29 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         {
             if (MessageBox.Show("This will permanently remove the user. Are you sure you want to continue?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
-                LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+                FunctionXMLDOM func = new FunctionXMLDOM();
                 func.Name = "DeleteUser";
                 func.AddParam("userID", Type.GetType("System.String").ToString());
                 // The user that is deleted is the focused row. The list is reloaded only on
                 // success.
                 func.SetParamValue(0, _availableUsersGridView.GetFocusedRowCellValue("Key").ToString());
 
-                Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-                if (info.Success) info = info.ReturnObject as Shared.Helpers.MethodReturnInfo;
+                MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+                if (info.Success) info = info.ReturnObject as MethodReturnInfo;
                 if (!info.Success)
                 {
                     ObjectManager.GetInstance().ShowInformation("Delete User Error", "Error Deleting User:" + info.ReturnInformation);
                 }
                 else
                 {
-                    PopuplateUsers();
+                    PopulateUsers();
                 }
             }
         }
 
         private void btnInvite_Click(object sender, EventArgs e)
         {
-            Shared.Helpers.MethodReturnInfo info = null;
+            MethodReturnInfo info = null;
             // A new OTP is generated for every invite, including repeats for a user who is already
             // pending.
             string otp = GenerateNewOTP();
@@ -204,9 +203,9 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             {
                 // A null inner ReturnObject means no user matched the entered ID, email or phone
                 // number.
-                if ((info.ReturnObject as Shared.Helpers.MethodReturnInfo).ReturnObject != null)
+                if ((info.ReturnObject as MethodReturnInfo).ReturnObject != null)
                 {
-                    UserInfo user = JsonConvert.DeserializeObject<UserInfo>(((info.ReturnObject as Shared.Helpers.MethodReturnInfo).ReturnObject).ToString());
+                    UserInfo user = JsonConvert.DeserializeObject<UserInfo>(((info.ReturnObject as MethodReturnInfo).ReturnObject).ToString());
                     string userName = user.fields.firstname.stringValue + " " + user.fields.surname.stringValue;
                     // A missing email becomes an empty string rather than null.
                     string email = (user.fields.email != null) ? user.fields.email.stringValue : "";
@@ -258,9 +257,9 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         /// Values are set by position, so indexes 0 to 3 must follow the AddParam order. Callers
         /// pass only one of userID, email and phoneNumber; the rest stay null.
         /// </summary>
-        private Shared.Helpers.MethodReturnInfo SendInviteToUser(string otp, string userID = null, string email=null, string phoneNumber = null)
+        private MethodReturnInfo SendInviteToUser(string otp, string userID = null, string email=null, string phoneNumber = null)
         {
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "InviteUser";
             func.AddParam("otp", Type.GetType("System.String").ToString());
             func.SetParamValue(0, otp);
@@ -320,7 +319,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             }
             if (this.txtOTP.Text == otp)
             {
-                LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+                FunctionXMLDOM func = new FunctionXMLDOM();
                 func.Name = "AddUser";
                 func.AddParam("userID", Type.GetType("System.String").ToString());
                 func.SetParamValue(0, user.Key);
@@ -330,13 +329,13 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 func.SetParamValue(2, user.Email);
                 // The user is added with Key, full name and email. The pending entry is dropped
                 // only when the call succeeds, so a failure leaves it available to retry.
-                Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+                MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
                 if (info.Success)
                 {
                     _pendingUsers.Remove(lbxPending.SelectedItem);
                     lbxPending.Items.Remove(lbxPending.SelectedItem);
                     txtOTP.Text = "";
-                    PopuplateUsers();
+                    PopulateUsers();
                 }
 
             }
@@ -402,7 +401,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         /// GetProjectUsers contains no await, so it completes synchronously and Wait returns at
         /// once with the result.
         /// </summary>
-        private void PopuplateUsers()
+        private void PopulateUsers()
         {
             lblLoading.Visible = true;
             pnlMain.Visible = false;
@@ -420,22 +419,22 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         public async Task<List<AirUser>> GetProjectUsers()
         {
             // An empty list is returned when the call fails.
-            List<AirUser> __users = new List<AirUser>();
+            List<AirUser> users = new List<AirUser>();
 
-            LORNEVEX.Shared.XML.FunctionXMLDOM __func = new Shared.XML.FunctionXMLDOM();
-            __func.Name = "GetProjectUsers";
+            FunctionXMLDOM func = new FunctionXMLDOM();
+            func.Name = "GetProjectUsers";
 
-            Shared.Helpers.MethodReturnInfo __info = _connection.CallSpecialFunction(_datasourceName, __func);
-            if (__info.Success)
+            MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+            if (info.Success)
             {
-                __users = JsonConvert.DeserializeObject<List<AirUser>>(((__info.ReturnObject as Shared.Helpers.MethodReturnInfo).ReturnObject).ToString());
+                users = JsonConvert.DeserializeObject<List<AirUser>>(((info.ReturnObject as MethodReturnInfo).ReturnObject).ToString());
             }
-            return __users;
+            return users;
         }
 
         private void btnRefresh_Click(object sender, EventArgs e)
         {
-            PopuplateUsers();
+            PopulateUsers();
         }
 
         private void rtbTextMessage_TextChanged(object sender, EventArgs e)
@@ -450,10 +449,10 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             this.btnSend.Enabled = false;
             this.btnClear.Enabled = false;
             this.rtbTextMessage.Enabled = false;
-            LORNEVEX.UI.Runtime.Controls.ProgressForm pf = new Runtime.Controls.ProgressForm();
+            ProgressForm pf = new ProgressForm();
             pf.StartPosition = FormStartPosition.CenterScreen;
             pf.Show();
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "SendTextMessageToUsers";
             func.AddParam("userIDs", typeof(List<string>).ToString());
             func.AddParam("message", Type.GetType("System.String").ToString());
@@ -473,8 +472,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             // The sender is the current runtime user.
             func.SetParamValue(2, ObjectManager.GetInstance().CurrentUser);
 
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-            if (info.Success) info = info.ReturnObject as Shared.Helpers.MethodReturnInfo;
+            MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+            if (info.Success) info = info.ReturnObject as MethodReturnInfo;
             if (!info.Success)
             {
                 ObjectManager.GetInstance().ShowInformation("Send Text Message To Users Error", "Error sending message: " + info.ReturnInformation);
@@ -511,25 +510,25 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 this.cmbAlarmLists.Enabled = false;
                 this.nudPriority.Enabled = false;
             }
-            LORNEVEX.Shared.DataElements.Collections.DataElementCollection collection = LORNEVEX.Shared.DataElements.Engine.DataElementEngine.NewDataElementCollection();
+            DataElementCollection collection = DataElementEngine.NewDataElementCollection();
             // Two lists are read, alarm lists and alarms. The first column of each returned row
             // holds a name.
-            LORNEVEX.Shared.DataElements.DataElement de = LORNEVEX.Shared.DataElements.Engine.DataElementEngine.NewDataElement(id + ".AlarmList.memberNames");
+            DataElement de = DataElementEngine.NewDataElement(id + ".AlarmList.memberNames");
             collection.Add(de);
-            de = LORNEVEX.Shared.DataElements.Engine.DataElementEngine.NewDataElement(id + ".Alarm.memberNames");
+            de = DataElementEngine.NewDataElement(id + ".Alarm.memberNames");
             collection.Add(de);
-            Shared.Helpers.MethodReturnInfo info = _connection.ReadDataElements(collection);
+            MethodReturnInfo info = _connection.ReadDataElements(collection);
             agentInfos.Clear();
             // "(none)" is always the first choice, before any names read from the datasource.
             agentInfos.Add(new AgentInfo("(none)", "None"));
             if (info.Success)
             {
-                DataTable dt = (((info.ReturnObject as LORNEVEX.Shared.DataElements.Collections.DataElementCollection)[id + ".AlarmList.memberNames"].Value) as DataSet).Tables[0];
+                DataTable dt = (((info.ReturnObject as DataElementCollection)[id + ".AlarmList.memberNames"].Value) as DataSet).Tables[0];
                 foreach (DataRow dr in dt.Rows)
                 {
                     agentInfos.Add(new AgentInfo(dr[0].ToString(), "AlarmList"));
                 }
-                dt = (((info.ReturnObject as LORNEVEX.Shared.DataElements.Collections.DataElementCollection)[id + ".Alarm.memberNames"].Value) as DataSet).Tables[0];
+                dt = (((info.ReturnObject as DataElementCollection)[id + ".Alarm.memberNames"].Value) as DataSet).Tables[0];
                 foreach (DataRow dr in dt.Rows)
                 {
                     agentInfos.Add(new AgentInfo(dr[0].ToString(), "Alarm"));
@@ -697,18 +696,14 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             ApplyPerfAnywSettings();
 
             // Users not marked Activated in the grid are sent as the inactive list.
-            List<string> inActiveUsers = _users.Where(u => !u.Activated).Select(u => u.Key).ToList();
+            List<string> inactiveUsers = _users.Where(u => !u.Activated).Select(u => u.Key).ToList();
 
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "SetInactiveUsers";
             func.AddParam("inactiveUsersList", typeof(List<string>).ToString());
-            func.SetParamValue(0, inActiveUsers);
+            func.SetParamValue(0, inactiveUsers);
 
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-            if (info.Success)
-            {
-
-            }
+            _connection.CallSpecialFunction(_datasourceName, func);
         }
 
         private void ApplyAlarmChanges()
@@ -745,7 +740,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             }
             if (diffCount > 0)
             {
-                LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+                FunctionXMLDOM func = new FunctionXMLDOM();
                 func.Name = "UpdateAlarmConfig";
                 func.AddParam("alarmTableBlob", Type.GetType("System.String").ToString());
                 System.IO.StringWriter strWriter = new System.IO.StringWriter();
@@ -755,12 +750,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 func.SetParamValue(0, strWriter.ToString());
 
 
-                Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-                if (info.Success)
-                {
-
-                }
-                else
+                MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+                if (!info.Success)
                 {
                     ObjectManager.GetInstance().ShowInformation("Update Alarm Config Error", "Error updating the alarm configuration: " + info.ReturnInformation);
                 }
@@ -777,22 +768,18 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 processDataConfigs.Add(config.XMLSerialize().ToString());
             }
 
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "UpdateProcessDataConfig";
             func.AddParam("configs", typeof(List<string>).ToString());
             func.SetParamValue(0, processDataConfigs);
 
 
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-            if (info.Success)
-            {
-
-            }
+            _connection.CallSpecialFunction(_datasourceName, func);
         }
 
         private void ApplySettingsChanges()
         {
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "Configure";
             func.AddParam("configurations", Type.GetType("System.Collections.Hashtable").ToString());
             Hashtable configs = new Hashtable();
@@ -804,16 +791,12 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             func.SetParamValue(0, configs);
             
 
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-            if (info.Success)
-            {
-
-            }
+            _connection.CallSpecialFunction(_datasourceName, func);
         }
 
         private void ApplyPerfAnywSettings()
         {
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "UpdatePerfAnywConfig";
             func.AddParam("configurations", Type.GetType("System.Collections.Hashtable").ToString());
             Hashtable configs = new Hashtable();
@@ -822,11 +805,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             func.SetParamValue(0, configs);
 
 
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
-            if (info.Success)
-            {
-
-            }
+            _connection.CallSpecialFunction(_datasourceName, func);
         }
 
         private void lbxPending_SelectedIndexChanged(object sender, EventArgs e)
@@ -838,7 +817,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
 
         private void btnPDMsg_Click(object sender, EventArgs e)
         {
-            LORNEVEX.Shared.XML.FunctionXMLDOM func = new Shared.XML.FunctionXMLDOM();
+            FunctionXMLDOM func = new FunctionXMLDOM();
             func.Name = "SendProcessDataMessageToUsers";
             func.AddParam("userIDs", typeof(List<string>).ToString());
             func.AddParam("message", Type.GetType("System.String").ToString());
@@ -856,7 +835,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             func.SetParamValue(1, rtbTextMessage.Text);
             func.SetParamValue(2, "MyTitle");
             func.SetParamValue(3, 2);
-            Shared.Helpers.MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
+            MethodReturnInfo info = _connection.CallSpecialFunction(_datasourceName, func);
             if (!info.Success)
             {
                 ObjectManager.GetInstance().ShowInformation("Send Process Data Message To Users Error", "Error sending message: " + info.ReturnInformation);
@@ -920,12 +899,12 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             if (txtPassword.PasswordChar == '\0')
             {
                 txtPassword.PasswordChar = '•';
-                btnShowProxyPassword.BackgroundImage = global::LORNEVEX.UI.AirDatasourcePlugin.Properties.Resources.baseline_visibility_black_48dp;
+                btnShowProxyPassword.BackgroundImage = Properties.Resources.baseline_visibility_black_48dp;
             }
             else
             {
                 txtPassword.PasswordChar = '\0';
-                btnShowProxyPassword.BackgroundImage = global::LORNEVEX.UI.AirDatasourcePlugin.Properties.Resources.baseline_visibility_off_black_48dp;
+                btnShowProxyPassword.BackgroundImage = Properties.Resources.baseline_visibility_off_black_48dp;
             }
         }
     }

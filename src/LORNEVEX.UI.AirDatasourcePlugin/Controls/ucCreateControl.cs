@@ -147,8 +147,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                 MethodReturnInfo info = await con.UpdateUserInfo(AirConnection.ConvertToContent(user, ""), register.Uid);
                 if (info.Success)
                 {
-                    var __info = await con.Login();
-                    if (__info.Success)
+                    var loginResult = await con.Login();
+                    if (loginResult.Success)
                     {
                         if (onLoggedIn != null)
                         {
@@ -157,7 +157,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
                     }
                     else
                     {
-                        ObjectManager.GetInstance().ShowInformation("Login Error", "Failed to log into the Quanotec Air cloud. " + __info.ReturnInformation);
+                        ObjectManager.GetInstance().ShowInformation("Login Error", "Failed to log into the Quanotec Air cloud. " + loginResult.ReturnInformation);
                         pnlNewDataSourceSettings.Enabled = true;
                         btnLogin.Enabled = true;
                     }
@@ -207,8 +207,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             AirConnection con = new AirConnection(txtEmail.Text, txtPassword.Text, chkProxyEnabled.Checked, txtAddress.Text, txtUserName.Text, txtProxyPassword.Text, chkDomain.Checked ? txtDomainName.Text : "");
 
 
-            var __info = await con.Login();
-            if (__info.Success)
+            var loginResult = await con.Login();
+            if (loginResult.Success)
             {
                 if (onLoggedIn != null)
                 {
@@ -217,7 +217,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
             }
             else
             {
-                ObjectManager.GetInstance().ShowInformation("Login Error", "Failed to log into the Quanotec Air cloud. " + __info.ReturnInformation);
+                ObjectManager.GetInstance().ShowInformation("Login Error", "Failed to log into the Quanotec Air cloud. " + loginResult.ReturnInformation);
 
                 pnlNewDataSourceSettings.Enabled = true;
             }

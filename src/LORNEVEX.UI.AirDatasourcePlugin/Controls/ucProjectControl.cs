@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using LORNEVEX.Shared.Air;
+using LORNEVEX.Shared.Air.Objects;
 using LORNEVEX.UI.Runtime;
 using LORNEVEX.UI.Runtime.Controls;
 
@@ -239,7 +240,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Controls
         private async void btnUpgrade_Click(object sender, EventArgs e)
         {
             // The same body the server's UpdateProjectVersion sends: fields.ProjectVersion "1".
-            var project = new LORNEVEX.Shared.Air.Objects.UpdateProjectVersionData(1.ToString());
+            var project = new UpdateProjectVersionData(1.ToString());
 
             var info = await _airConnection.UpdateProjectVersion(AirConnection.ConvertToContent(project, ""), ProjectId);
             if (info.Success)

@@ -46,20 +46,19 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards {
         /// </summary>
         public override void WizardFinish_Click(object sender, System.EventArgs e) {
             this.NavigationButtons[3].Enabled = false;
-            LORNEVEX.UI.Runtime.Controls.ProgressForm pf = new ProgressForm();
+            ProgressForm pf = new ProgressForm();
             pf.StartPosition = FormStartPosition.CenterScreen;
             pf.Show();
             // Changes are applied before "Save" so that the save includes them.
             _configureControl.ApplyChanges();
 
-            LORNEVEX.Shared.Helpers.MethodReturnInfo mri = new MethodReturnInfo();
-            LORNEVEX.Shared.XML.FunctionXMLDOM f52 = new FunctionXMLDOM();
-            f52.Name = "Save";
-            mri = _connection.CallSpecialFunction(_datasourceName, f52);
+            FunctionXMLDOM function = new FunctionXMLDOM();
+            function.Name = "Save";
+            MethodReturnInfo mri = _connection.CallSpecialFunction(_datasourceName, function);
             if (mri.Success) mri = mri.ReturnObject as MethodReturnInfo;
             if (!mri.Success) {
                 this.NavigationButtons[3].Enabled = true;
-                LORNEVEX.UI.Runtime.ObjectManager.GetInstance().ShowInformation("Save Error", "Error saving: " + mri.ReturnInformation);
+                ObjectManager.GetInstance().ShowInformation("Save Error", "Error saving: " + mri.ReturnInformation);
             } else {
                 base.WizardFinish_Click(sender, e);
             }

@@ -7,6 +7,8 @@ using LORNEVEX.UI.Runtime.Controls.PropertyTree;
 using LORNEVEX.UI.Runtime.Wizards;
 using LORNEVEX.UI.AirDatasourcePlugin.Controls;
 using LORNEVEX.Shared.Air;
+using LORNEVEX.Shared.Communication;
+using LORNEVEX.Shared.Helpers;
 using LORNEVEX.Shared.XML;
 using LORNEVEX.Shared.Interfaces;
 using LORNEVEX.Shared.Utils;
@@ -41,7 +43,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
         public wzdCreateDataSource(string serverName)
         {
             this.SetupImage();
-            this._connection = new LORNEVEX.Shared.Communication.SyncConnection();
+            this._connection = new SyncConnection();
             this._serverName = serverName;
             this._name = serverName;
 
@@ -84,7 +86,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
         {
             // Finish stays disabled while the project control shows progress or reports an invalid
             // version; it is enabled otherwise.
-            this.NavigationButtons[3].Enabled = (((BoolEventargs)e).Value || !_projectControl.ValidVersion) ? false : true;
+            this.NavigationButtons[3].Enabled = !(((BoolEventargs)e).Value || !_projectControl.ValidVersion);
         }
 
         private void _projectControl_projectNameTextChanged(object sender, EventArgs e)
@@ -109,7 +111,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
                 // Finish on the project pane needs both a non-empty project name and a valid
                 // version; on the sign-in pane it stays off because moving on happens only through
                 // a successful login.
-                this.NavigationButtons[3].Enabled = ((_projectControl.ProjectName != "") && (_projectControl.ValidVersion)) ? true : false;
+                this.NavigationButtons[3].Enabled = (_projectControl.ProjectName != "") && (_projectControl.ValidVersion);
             }
             else if (this.WizardView.SelectedPaneNode.PropertyPane.Tag.ToString() == "ADD")
             {
@@ -129,7 +131,7 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
         /// </summary>
         async void _createControl_onLoggedIn(object sender, EventArgs e)
         {
-            LORNEVEX.Shared.Helpers.MethodReturnInfo info = await ((LoggedInEventArgs)e).AirConnection.GetProjectInfo();
+            MethodReturnInfo info = await ((LoggedInEventArgs)e).AirConnection.GetProjectInfo();
             if (info.Success == true)
             {
                 _projectControl.AirConnection = ((LoggedInEventArgs)e).AirConnection;
@@ -191,16 +193,16 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
                 return;
             }
 
-            ProgressForm f = new ProgressForm();
-            f.StartPosition = FormStartPosition.CenterScreen;
-            f.Show();
+            ProgressForm progress = new ProgressForm();
+            progress.StartPosition = FormStartPosition.CenterScreen;
+            progress.Show();
 
             // 1. Add connection
-            LORNEVEX.Shared.Helpers.MethodReturnInfo info = this._connection.AddDataSource(this._serverName, this._name, "Air", this._connectionString);
+            MethodReturnInfo info = this._connection.AddDataSource(this._serverName, this._name, "Air", this._connectionString);
             if (info.Success == false)
             {
-                f.Close();
-                f.Dispose();
+                progress.Close();
+                progress.Dispose();
 
                 ObjectManager.GetInstance().ShowInformation("Add Quanotec Air DataSource Error", "Error adding Quanotec Air Data Source: " + info.ReturnInformation);
                 this.NavigationButtons[3].Enabled = true;
@@ -242,8 +244,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
             // source stays in place, unconfigured.
             if (info.Success == false)
             {
-                f.Close();
-                f.Dispose();
+                progress.Close();
+                progress.Dispose();
 
                 ObjectManager.GetInstance().ShowInformation("Configure Quanotec Air Data Source Error", "Error configuring Quanotec Air Data Source: " +
                     info.ReturnInformation);
@@ -251,8 +253,8 @@ namespace LORNEVEX.UI.AirDatasourcePlugin.Wizards
                 return;
             }
 
-            f.Close();
-            f.Dispose();
+            progress.Close();
+            progress.Dispose();
 
             
                     
